@@ -12,7 +12,7 @@ public class AttackNode
 	public CancelationType type;
 	public HeroAttack attack;
 	
-	public int availableAtLevel;
+	public int availableAtLevel = -1;
 	
 	public bool activated;
 }

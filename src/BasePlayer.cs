@@ -56,7 +56,7 @@ public class BasePlayer : MonoBehaviour
 		}
 		set
 		{
-			
+			rigidbody.velocity = value;
 		}
 	}
 
@@ -193,6 +193,61 @@ public class BasePlayer : MonoBehaviour
 		
 		activeGround = null;
 	}
+
+	#region Update Method
+	public virtual void  Update()
+	{
+		if(isKinematic) return;
+		
+		platformCompensation = Vector3.zero;
+		
+		// Calculate compensations to be applied after movement from moving platforms that the character does not control
+		if(movingPlatformSupport)
+		{
+			CalculatePlatformCompensation();
+		}
+		
+		currentDirection = movement;
+		
+		// In the air the last moving direction carries on, slowing down while there is no input
+		if(!isGrounded)
+		{
+			if(isMoving)
+			{
+				inAirDirection = movement;
+			}
+			else
+			{
+				currentDirection = inAirDirection;
+				inAirDirection *= 0.95f;
+			}
+		}
+		
+		// The height is left to gravity
+		rigidbody.velocity = new Vector3(currentDirection.x, rigidbody.velocity.y, currentDirection.z);
+		transform.position += platformCompensation;
+		
+		oldGroundState = isGrounded;
+		
+		if(calculateGround)
+		{
+			RaycastHit groundHit;
+			isGrounded = Physics.Raycast(transform.position + transform.up * 1.5f, -transform.up, out groundHit, 1.6f, groundTester.layerMask);
+			groundTester.touchedGround = isGrounded ? groundHit.transform : null;
+			
+			if(movingPlatformSupport)
+			{
+				activeGround = groundTester.touchedGround;
+			}
+		}
+		
+		if(movingPlatformSupport && activeGround != null)
+		{
+			currentGlobalPosition = transform.position;
+			currentLocalPosition = activeGround.InverseTransformPoint(transform.position);
+		}
+	}
+	#endregion
 
 	#region Movement Methods
 	public virtual void	Move(Vector3 p_movement)

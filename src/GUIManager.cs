@@ -188,5 +188,19 @@ public class GUIManager : MonoBehaviour{
     }
 	
     public static void ClearStage(){
+		// Every cached screen leaves the stage and is forgotten, so the reloaded level builds
+		// them afresh.
+		if (_container != null) GUIStage.stage.RemoveChild(_container);
+		if (_painelCentral != null) GUIStage.stage.RemoveChild(_painelCentral);
+		if (_gameOver != null) GUIStage.stage.RemoveChild(_gameOver);
+		_container = null;
+		_painelCentral = null;
+		_telaInicial = null;
+		_telaInstructions = null;
+		_history1 = null;
+		_gameOver = null;
+		_comboUnlocked = null;
+		_getReadyAgreggor = null;
+		_agreggorDefeated = null;
     }
 }

@@ -192,11 +192,13 @@ public partial class Hero : CCBasePlayer
 			case HeroAction.IDLE:
 				AttackInputControl();
 				EvadeInputControl();
+				JumpControl();
 			break;
 			
 			case HeroAction.RUN:
 				AttackInputControl();
 				EvadeInputControl();
+				JumpControl();
 			break;
 			
 			case HeroAction.JUMP:
@@ -348,6 +350,7 @@ public partial class Hero : CCBasePlayer
 	{
 		if(Input.GetButtonDown(Buttons.JUMP.ToString().ToLower()))
 		{
+			ChangeAction(HeroAction.JUMP);
 		}
 	}
 	

@@ -179,7 +179,7 @@ public class HeroAttack : HeroBehavior
 					{
 						switch(exitMoves[i].type)
 						{
-							case CancelationType.BUFFERED:
+							case CancelationType.BUFFER:
 								bufferedAttack = exitMoves[i].attack;							
 							break;
 							

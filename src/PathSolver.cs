@@ -2,13 +2,6 @@ using System;
 using UnityEngine;
 using com.aquiris.math;
 
-[Serializable]
-public struct PathInfo {
-	public Vector3 direction;
-	public bool[] blockedDirections;
-	public Transform[] obstacles;
-}
-
 /**
  * Analize raycast and decide if the entity should perform it's original movement or not.
  */

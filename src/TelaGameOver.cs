@@ -20,6 +20,9 @@ public enum ScreenEvents {
 /// </summary>
 public class TelaGameOver : GUIContainer
 {
+    public const int MENU = (int)ScreenEvents.LEAVE_GAME;
+    public const int RETRY = (int)ScreenEvents.TRY_AGAIN;
+    
     private GUISprite _spriteBlack;
     private GUISprite _textGameOver;
     private GUITextField _textPoints;

@@ -11,6 +11,8 @@ using com.aquiris.motion.tween.transition;
 /// </summary>
 public class TelaHistoria1 : GUIContainer
 {
+    public const int H1_PRESSED = (int)ScreenEvents.CLOSE_HISTORY;
+    
     private GUISprite _background;
     private RolloverButton _buttonContinue;
     

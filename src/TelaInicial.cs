@@ -10,6 +10,8 @@ using com.aquiris.motion.tween.transition;
 /// </summary>
 public class TelaInicial : GUIContainer
 {
+    public const int PLAY_PRESSED = (int)ScreenEvents.PLAY_GAME;
+    
     private GUISprite _background;
     private RolloverButton _buttonPlay;
     

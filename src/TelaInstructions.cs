@@ -11,6 +11,8 @@ using com.aquiris.motion.tween.transition;
 /// </summary>
 public class TelaInstructions : GUIContainer
 {
+    public const int INSTRUCTIONS_PRESSED = (int)ScreenEvents.CLOSE_INSTRUCTIONS;
+    
     private GUISprite _background;
 	
     private GUISprite _spriteInstructions;

@@ -1,0 +1,99 @@
+// Stand-in for the Unity engine's Component, Behaviour and MonoBehaviour (UnityEngine), written
+// for this project from the callers in src/: shortcuts, enabling and coroutines.
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		internal GameObject _gameObject;
+
+		public GameObject gameObject { get { return _gameObject; } }
+		public Transform transform { get { return _gameObject.transform; } }
+		public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
+
+		public override string name
+		{
+			get { return _gameObject.name; }
+			set { _gameObject.name = value; }
+		}
+
+		public Rigidbody rigidbody { get { return _gameObject.rigidbody; } }
+		public Collider collider { get { return _gameObject.collider; } }
+		public Renderer renderer { get { return _gameObject.renderer; } }
+		public AudioSource audio { get { return _gameObject.audio; } }
+		public Animation animation { get { return _gameObject.animation; } }
+		public Camera camera { get { return _gameObject.camera; } }
+
+		public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
+		public Component GetComponent(Type p_type) { return _gameObject.GetComponent(p_type); }
+		public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
+		public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(); }
+
+		public void SendMessage(string p_method) { _gameObject.SendMessage(p_method); }
+		public void SendMessage(string p_method, object p_value) { _gameObject.SendMessage(p_method, p_value); }
+		public bool CompareTag(string p_tag) { return _gameObject.CompareTag(p_tag); }
+	}
+
+	public class Behaviour : Component
+	{
+		internal bool _enabled = true;
+
+		public bool enabled
+		{
+			get { return _enabled; }
+			set
+			{
+				if(_enabled == value)
+					return;
+				_enabled = value;
+				Runtime.EnabledChanged(this);
+			}
+		}
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool _awoken;
+		internal bool _started;
+		internal bool _startPending;
+
+		public Coroutine StartCoroutine(IEnumerator p_routine)
+		{
+			return Runtime.StartCoroutine(this, p_routine);
+		}
+
+		public void StopAllCoroutines()
+		{
+			Runtime.StopCoroutines(this);
+		}
+
+		public static void print(object p_message)
+		{
+			Debug.Log(p_message);
+		}
+	}
+
+	public class YieldInstruction
+	{
+	}
+
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal MonoBehaviour _owner;
+		internal IEnumerator _routine;
+		internal float _wait;
+	}
+
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal float _seconds;
+
+		public WaitForSeconds(float p_seconds)
+		{
+			_seconds = p_seconds;
+		}
+	}
+}

@@ -1,0 +1,184 @@
+// Stand-in for the Unity engine's GameObject (UnityEngine), written for this project from the
+// callers in src/: name, tag, layer, the Unity 3 active flag, components and messages.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class GameObject : Object
+	{
+		internal readonly List<Component> _components = new List<Component>();
+		internal bool _active = true;
+		internal bool _prefab;
+		private Transform _transform;
+
+		public string tag = "Untagged";
+		public int layer;
+
+		public GameObject() : this("New Game Object")
+		{
+		}
+
+		public GameObject(string p_name)
+		{
+			name = p_name;
+			_transform = new Transform();
+			_transform._gameObject = this;
+			_components.Add(_transform);
+			Runtime.Register(this);
+		}
+
+		public GameObject(string p_name, params Type[] p_components) : this(p_name)
+		{
+			foreach(Type type in p_components)
+				AddComponent(type);
+		}
+
+		public Transform transform
+		{
+			get { return _transform; }
+		}
+
+		public GameObject gameObject
+		{
+			get { return this; }
+		}
+
+		public bool active
+		{
+			get { return _active; }
+			set
+			{
+				if(_active == value)
+					return;
+				_active = value;
+				Runtime.ActiveChanged(this);
+			}
+		}
+
+		public void SetActiveRecursively(bool p_state)
+		{
+			active = p_state;
+			for(int i = 0; i < _transform.childCount; i++)
+				_transform.GetChild(i).gameObject.SetActiveRecursively(p_state);
+		}
+
+		public bool CompareTag(string p_tag)
+		{
+			return tag == p_tag;
+		}
+
+		#region Components
+		public T AddComponent<T>() where T : Component
+		{
+			return (T)AddComponent(typeof(T));
+		}
+
+		public Component AddComponent(Type p_type)
+		{
+			foreach(RequireComponent required in p_type.GetCustomAttributes(typeof(RequireComponent), true))
+			{
+				foreach(Type needed in required.types)
+				{
+					if(GetComponent(needed) == null)
+						AddComponent(needed);
+				}
+			}
+			Component component = (Component)Activator.CreateInstance(p_type);
+			component._gameObject = this;
+			_components.Add(component);
+			Runtime.ComponentAdded(component);
+			return component;
+		}
+
+		public T GetComponent<T>()
+		{
+			return (T)(object)GetComponent(typeof(T));
+		}
+
+		public Component GetComponent(Type p_type)
+		{
+			foreach(Component component in _components)
+			{
+				if(!component._destroyed && p_type.IsInstanceOfType(component))
+					return component;
+			}
+			return null;
+		}
+
+		public T[] GetComponents<T>()
+		{
+			List<T> found = new List<T>();
+			foreach(Component component in _components)
+			{
+				if(!component._destroyed && component is T)
+					found.Add((T)(object)component);
+			}
+			return found.ToArray();
+		}
+
+		public Component[] GetComponents(Type p_type)
+		{
+			return _components.FindAll(c => !c._destroyed && p_type.IsInstanceOfType(c)).ToArray();
+		}
+
+		public T GetComponentInChildren<T>()
+		{
+			T[] found = GetComponentsInChildren<T>();
+			return found.Length > 0 ? found[0] : default(T);
+		}
+
+		public T[] GetComponentsInChildren<T>()
+		{
+			List<T> found = new List<T>(GetComponents<T>());
+			for(int i = 0; i < _transform.childCount; i++)
+				found.AddRange(_transform.GetChild(i).gameObject.GetComponentsInChildren<T>());
+			return found.ToArray();
+		}
+		#endregion
+
+		#region Shortcuts
+		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+		public Animation animation { get { return GetComponent<Animation>(); } }
+		public Camera camera { get { return GetComponent<Camera>(); } }
+		#endregion
+
+		#region Messages
+		public void SendMessage(string p_method)
+		{
+			SendMessage(p_method, null, SendMessageOptions.RequireReceiver);
+		}
+
+		public void SendMessage(string p_method, object p_value)
+		{
+			SendMessage(p_method, p_value, SendMessageOptions.RequireReceiver);
+		}
+
+		public void SendMessage(string p_method, object p_value, SendMessageOptions p_options)
+		{
+			bool received = false;
+			foreach(Component component in _components.ToArray())
+			{
+				MonoBehaviour behaviour = component as MonoBehaviour;
+				if(behaviour != null && !behaviour._destroyed)
+					received |= Runtime.Call(behaviour, p_method, p_value == null ? null : new object[] { p_value }, true);
+			}
+			if(!received && p_options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("SendMessage " + p_method + " has no receiver!");
+		}
+		#endregion
+
+		public static GameObject Find(string p_name)
+		{
+			return Runtime.Find(p_name);
+		}
+
+		public static GameObject FindWithTag(string p_tag)
+		{
+			return Runtime.FindWithTag(p_tag);
+		}
+	}
+}

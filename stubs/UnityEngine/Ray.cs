@@ -1,0 +1,37 @@
+// Stand-in for the Unity engine's Ray (UnityEngine), written for this project: a half-line from an origin along a direction kept normalized.
+namespace UnityEngine
+{
+	public struct Ray
+	{
+		private Vector3 _origin;
+		private Vector3 _direction;
+
+		public Ray(Vector3 p_origin, Vector3 p_direction)
+		{
+			_origin = p_origin;
+			_direction = p_direction.normalized;
+		}
+
+		public Vector3 origin
+		{
+			get => _origin;
+			set => _origin = value;
+		}
+
+		public Vector3 direction
+		{
+			get => _direction;
+			set => _direction = value.normalized;
+		}
+
+		public Vector3 GetPoint(float p_distance)
+		{
+			return _origin + _direction * p_distance;
+		}
+
+		public override string ToString()
+		{
+			return "Origin: " + _origin + ", Dir: " + _direction;
+		}
+	}
+}

@@ -1,0 +1,163 @@
+// Stand-in for the Unity engine's Vector2 (UnityEngine), written for this project: a 2D vector, with Unity's implicit conversions to and from Vector3.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	public struct Vector2
+	{
+		public const float kEpsilon = 1E-05f;
+
+		public float x;
+		public float y;
+
+		public Vector2(float p_x, float p_y)
+		{
+			x = p_x;
+			y = p_y;
+		}
+
+		public static Vector2 zero => new Vector2(0f, 0f);
+		public static Vector2 one => new Vector2(1f, 1f);
+		public static Vector2 up => new Vector2(0f, 1f);
+		public static Vector2 down => new Vector2(0f, -1f);
+		public static Vector2 right => new Vector2(1f, 0f);
+		public static Vector2 left => new Vector2(-1f, 0f);
+
+		public float this[int p_index]
+		{
+			get
+			{
+				switch (p_index)
+				{
+					case 0: return x;
+					case 1: return y;
+					default: throw new IndexOutOfRangeException("Invalid Vector2 index!");
+				}
+			}
+			set
+			{
+				switch (p_index)
+				{
+					case 0: x = value; break;
+					case 1: y = value; break;
+					default: throw new IndexOutOfRangeException("Invalid Vector2 index!");
+				}
+			}
+		}
+
+		public float magnitude => MathF.Sqrt(x * x + y * y);
+		public float sqrMagnitude => x * x + y * y;
+
+		// Vectors shorter than kEpsilon normalize to zero.
+		public Vector2 normalized
+		{
+			get
+			{
+				float length = magnitude;
+				if (length > kEpsilon)
+				{
+					return this / length;
+				}
+				return zero;
+			}
+		}
+
+		public void Set(float p_x, float p_y)
+		{
+			x = p_x;
+			y = p_y;
+		}
+
+		public void Normalize()
+		{
+			this = normalized;
+		}
+
+		public void Scale(Vector2 p_scale)
+		{
+			x *= p_scale.x;
+			y *= p_scale.y;
+		}
+
+		public static float Dot(Vector2 p_a, Vector2 p_b) => p_a.x * p_b.x + p_a.y * p_b.y;
+		public static Vector2 Scale(Vector2 p_a, Vector2 p_b) => new Vector2(p_a.x * p_b.x, p_a.y * p_b.y);
+		public static float Distance(Vector2 p_a, Vector2 p_b) => (p_a - p_b).magnitude;
+		public static Vector2 Min(Vector2 p_a, Vector2 p_b) => new Vector2(Math.Min(p_a.x, p_b.x), Math.Min(p_a.y, p_b.y));
+		public static Vector2 Max(Vector2 p_a, Vector2 p_b) => new Vector2(Math.Max(p_a.x, p_b.x), Math.Max(p_a.y, p_b.y));
+
+		public static Vector2 Lerp(Vector2 p_a, Vector2 p_b, float p_t)
+		{
+			float t = Mathf.Clamp01(p_t);
+			return new Vector2(p_a.x + (p_b.x - p_a.x) * t, p_a.y + (p_b.y - p_a.y) * t);
+		}
+
+		public static Vector2 MoveTowards(Vector2 p_current, Vector2 p_target, float p_maxDistanceDelta)
+		{
+			Vector2 delta = p_target - p_current;
+			float distance = delta.magnitude;
+			if (distance <= p_maxDistanceDelta || distance == 0f)
+			{
+				return p_target;
+			}
+			return p_current + delta / distance * p_maxDistanceDelta;
+		}
+
+		public static Vector2 Reflect(Vector2 p_inDirection, Vector2 p_inNormal)
+		{
+			return p_inDirection - 2f * Dot(p_inNormal, p_inDirection) * p_inNormal;
+		}
+
+		// Unsigned angle in degrees, 0..180.
+		public static float Angle(Vector2 p_from, Vector2 p_to)
+		{
+			float dot = Dot(p_from.normalized, p_to.normalized);
+			return MathF.Acos(Mathf.Clamp(dot, -1f, 1f)) * Mathf.Rad2Deg;
+		}
+
+		public static Vector2 ClampMagnitude(Vector2 p_vector, float p_maxLength)
+		{
+			if (p_vector.sqrMagnitude > p_maxLength * p_maxLength)
+			{
+				return p_vector.normalized * p_maxLength;
+			}
+			return p_vector;
+		}
+
+		public static Vector2 operator +(Vector2 p_a, Vector2 p_b) => new Vector2(p_a.x + p_b.x, p_a.y + p_b.y);
+		public static Vector2 operator -(Vector2 p_a, Vector2 p_b) => new Vector2(p_a.x - p_b.x, p_a.y - p_b.y);
+		public static Vector2 operator -(Vector2 p_a) => new Vector2(-p_a.x, -p_a.y);
+		public static Vector2 operator *(Vector2 p_a, float p_d) => new Vector2(p_a.x * p_d, p_a.y * p_d);
+		public static Vector2 operator *(float p_d, Vector2 p_a) => new Vector2(p_a.x * p_d, p_a.y * p_d);
+		public static Vector2 operator /(Vector2 p_a, float p_d) => new Vector2(p_a.x / p_d, p_a.y / p_d);
+
+		// Approximate equality, as in Unity: the difference must be shorter than about 1e-5.
+		public static bool operator ==(Vector2 p_a, Vector2 p_b) => (p_a - p_b).sqrMagnitude < 9.99999944E-11f;
+		public static bool operator !=(Vector2 p_a, Vector2 p_b) => !(p_a == p_b);
+
+		// Drops z.
+		public static implicit operator Vector2(Vector3 p_v) => new Vector2(p_v.x, p_v.y);
+
+		// Sets z to 0.
+		public static implicit operator Vector3(Vector2 p_v) => new Vector3(p_v.x, p_v.y, 0f);
+
+		public override bool Equals(object p_other)
+		{
+			if (!(p_other is Vector2))
+			{
+				return false;
+			}
+			Vector2 other = (Vector2)p_other;
+			return x.Equals(other.x) && y.Equals(other.y);
+		}
+
+		public override int GetHashCode() => HashCode.Combine(x, y);
+
+		public override string ToString() => ToString("F1");
+
+		public string ToString(string p_format)
+		{
+			return "(" + x.ToString(p_format, CultureInfo.InvariantCulture) + ", " + y.ToString(p_format, CultureInfo.InvariantCulture) + ")";
+		}
+	}
+}

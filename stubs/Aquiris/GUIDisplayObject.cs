@@ -116,7 +116,19 @@ namespace com.aquiris.gui
 		// The point of the object, in its own unscaled pixels, that sits at position.
 		public Vector2 pivot
 		{
-			get { return new Vector2(_pivot.x + _relativePivot.x * width, _pivot.y + _relativePivot.y * height); }
+			get
+			{
+				Vector2 result = _pivot;
+				if (_relativePivot.x != 0f)
+				{
+					result.x += _relativePivot.x * width;
+				}
+				if (_relativePivot.y != 0f)
+				{
+					result.y += _relativePivot.y * height;
+				}
+				return result;
+			}
 			set
 			{
 				_pivot = value;

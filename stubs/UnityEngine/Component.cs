@@ -59,6 +59,7 @@ namespace UnityEngine
 		internal bool _awoken;
 		internal bool _started;
 		internal bool _startPending;
+		internal bool _onEnabled;
 
 		public Coroutine StartCoroutine(IEnumerator p_routine)
 		{

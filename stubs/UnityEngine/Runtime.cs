@@ -147,19 +147,31 @@ namespace UnityEngine
 			}
 			foreach(MonoBehaviour behaviour in woken)
 			{
-				if(behaviour._enabled && !behaviour._destroyed)
+				if(behaviour._enabled && !behaviour._destroyed && behaviour.gameObject._active)
 					Enable(behaviour);
 			}
 		}
 
+		// OnEnable and OnDisable come in pairs: a behaviour is told of each change once.
 		private static void Enable(MonoBehaviour p_behaviour)
 		{
+			if(p_behaviour._onEnabled)
+				return;
+			p_behaviour._onEnabled = true;
 			Call(p_behaviour, "OnEnable", null, false);
 			if(!p_behaviour._started && !p_behaviour._startPending)
 			{
 				p_behaviour._startPending = true;
 				_pendingStarts.Add(p_behaviour);
 			}
+		}
+
+		private static void Disable(MonoBehaviour p_behaviour)
+		{
+			if(!p_behaviour._onEnabled)
+				return;
+			p_behaviour._onEnabled = false;
+			Call(p_behaviour, "OnDisable", null, false);
 		}
 
 		internal static void EnabledChanged(Behaviour p_behaviour)
@@ -170,7 +182,7 @@ namespace UnityEngine
 			if(behaviour._enabled)
 				Enable(behaviour);
 			else
-				Call(behaviour, "OnDisable", null, false);
+				Disable(behaviour);
 		}
 
 		internal static void ActiveChanged(GameObject p_gameObject)
@@ -178,29 +190,16 @@ namespace UnityEngine
 			if(!Live(p_gameObject))
 				return;
 			if(p_gameObject._active)
-			{
-				List<MonoBehaviour> awoken = new List<MonoBehaviour>();
-				foreach(Component component in p_gameObject._components)
-				{
-					MonoBehaviour behaviour = component as MonoBehaviour;
-					if(behaviour != null && behaviour._awoken)
-						awoken.Add(behaviour);
-				}
 				Wake(new GameObject[] { p_gameObject });
-				foreach(MonoBehaviour behaviour in awoken)
-				{
-					if(behaviour._enabled && !behaviour._destroyed)
-						Enable(behaviour);
-				}
-			}
-			else
+			foreach(Component component in p_gameObject._components.ToArray())
 			{
-				foreach(Component component in p_gameObject._components.ToArray())
-				{
-					MonoBehaviour behaviour = component as MonoBehaviour;
-					if(behaviour != null && behaviour._enabled && behaviour._awoken)
-						Call(behaviour, "OnDisable", null, false);
-				}
+				MonoBehaviour behaviour = component as MonoBehaviour;
+				if(behaviour == null || !behaviour._awoken || behaviour._destroyed)
+					continue;
+				if(p_gameObject._active && behaviour._enabled)
+					Enable(behaviour);
+				else
+					Disable(behaviour);
 			}
 		}
 
@@ -333,8 +332,7 @@ namespace UnityEngine
 			MonoBehaviour behaviour = p_component as MonoBehaviour;
 			if(behaviour != null && behaviour._awoken && !behaviour._destroyed)
 			{
-				if(behaviour._enabled && behaviour.gameObject._active)
-					Call(behaviour, "OnDisable", null, false);
+				Disable(behaviour);
 				Call(behaviour, "OnDestroy", null, false);
 			}
 			p_component._destroyed = true;

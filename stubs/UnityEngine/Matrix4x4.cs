@@ -206,25 +206,6 @@ namespace UnityEngine
 			return result;
 		}
 
-		public static Matrix4x4 Translate(Vector3 p_vector)
-		{
-			Matrix4x4 result = identity;
-			result.m03 = p_vector.x;
-			result.m13 = p_vector.y;
-			result.m23 = p_vector.z;
-			return result;
-		}
-
-		public static Matrix4x4 Scale(Vector3 p_vector)
-		{
-			Matrix4x4 result = new Matrix4x4();
-			result.m00 = p_vector.x;
-			result.m11 = p_vector.y;
-			result.m22 = p_vector.z;
-			result.m33 = 1f;
-			return result;
-		}
-
 		public static Matrix4x4 Rotate(Quaternion p_q)
 		{
 			float x = p_q.x, y = p_q.y, z = p_q.z, w = p_q.w;
@@ -238,32 +219,6 @@ namespace UnityEngine
 			result.m20 = 2f * (x * z - y * w);
 			result.m21 = 2f * (y * z + x * w);
 			result.m22 = 1f - 2f * (x * x + y * y);
-			return result;
-		}
-
-		// OpenGL-style orthographic projection: the box maps to -1..1 on every axis, looking down -z.
-		public static Matrix4x4 Ortho(float p_left, float p_right, float p_bottom, float p_top, float p_zNear, float p_zFar)
-		{
-			Matrix4x4 result = identity;
-			result.m00 = 2f / (p_right - p_left);
-			result.m11 = 2f / (p_top - p_bottom);
-			result.m22 = -2f / (p_zFar - p_zNear);
-			result.m03 = -(p_right + p_left) / (p_right - p_left);
-			result.m13 = -(p_top + p_bottom) / (p_top - p_bottom);
-			result.m23 = -(p_zFar + p_zNear) / (p_zFar - p_zNear);
-			return result;
-		}
-
-		// OpenGL-style perspective projection; p_fov is the vertical field of view in degrees.
-		public static Matrix4x4 Perspective(float p_fov, float p_aspect, float p_zNear, float p_zFar)
-		{
-			float f = 1f / MathF.Tan(p_fov * Mathf.Deg2Rad * 0.5f);
-			Matrix4x4 result = new Matrix4x4();
-			result.m00 = f / p_aspect;
-			result.m11 = f;
-			result.m22 = (p_zFar + p_zNear) / (p_zNear - p_zFar);
-			result.m23 = 2f * p_zFar * p_zNear / (p_zNear - p_zFar);
-			result.m32 = -1f;
 			return result;
 		}
 

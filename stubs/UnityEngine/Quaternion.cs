@@ -87,49 +87,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void Set(float p_x, float p_y, float p_z, float p_w)
-		{
-			x = p_x;
-			y = p_y;
-			z = p_z;
-			w = p_w;
-		}
-
-		public void SetLookRotation(Vector3 p_view)
-		{
-			this = LookRotation(p_view);
-		}
-
-		public void SetLookRotation(Vector3 p_view, Vector3 p_up)
-		{
-			this = LookRotation(p_view, p_up);
-		}
-
-		public void SetFromToRotation(Vector3 p_fromDirection, Vector3 p_toDirection)
-		{
-			this = FromToRotation(p_fromDirection, p_toDirection);
-		}
-
-		public void ToAngleAxis(out float p_angle, out Vector3 p_axis)
-		{
-			Quaternion q = Normalized(this);
-			if (q.w < 0f)
-			{
-				q = new Quaternion(-q.x, -q.y, -q.z, -q.w);
-			}
-			double halfAngle = Math.Acos(Math.Clamp((double)q.w, -1.0, 1.0));
-			double sinHalf = Math.Sin(halfAngle);
-			p_angle = (float)(halfAngle * 2.0 * (180.0 / Math.PI));
-			if (sinHalf < 1E-06)
-			{
-				p_axis = Vector3.right;
-			}
-			else
-			{
-				p_axis = new Vector3((float)(q.x / sinHalf), (float)(q.y / sinHalf), (float)(q.z / sinHalf));
-			}
-		}
-
 		public static float Dot(Quaternion p_a, Quaternion p_b) => p_a.x * p_b.x + p_a.y * p_b.y + p_a.z * p_b.z + p_a.w * p_b.w;
 
 		// Rotation of p_angle degrees about p_axis; a positive angle about +y turns +z toward +x.
@@ -219,17 +176,6 @@ namespace UnityEngine
 			return new Quaternion(-p_rotation.x / sqrLength, -p_rotation.y / sqrLength, -p_rotation.z / sqrLength, p_rotation.w / sqrLength);
 		}
 
-		// Angle in degrees between two rotations, 0..180.
-		public static float Angle(Quaternion p_a, Quaternion p_b)
-		{
-			float dot = Math.Min(Math.Abs(Dot(p_a, p_b)), 1f);
-			if (dot > 1f - kEpsilon)
-			{
-				return 0f;
-			}
-			return MathF.Acos(dot) * 2f * Mathf.Rad2Deg;
-		}
-
 		// Spherical interpolation along the shorter arc, p_t clamped to [0, 1].
 		public static Quaternion Slerp(Quaternion p_a, Quaternion p_b, float p_t) => SlerpUnclamped(p_a, p_b, Mathf.Clamp01(p_t));
 
@@ -271,16 +217,6 @@ namespace UnityEngine
 			float wa = 1f - t;
 			float wb = t * sign;
 			return Normalized(new Quaternion(wa * p_a.x + wb * p_b.x, wa * p_a.y + wb * p_b.y, wa * p_a.z + wb * p_b.z, wa * p_a.w + wb * p_b.w));
-		}
-
-		public static Quaternion RotateTowards(Quaternion p_from, Quaternion p_to, float p_maxDegreesDelta)
-		{
-			float angle = Angle(p_from, p_to);
-			if (angle == 0f)
-			{
-				return p_to;
-			}
-			return SlerpUnclamped(p_from, p_to, Math.Min(1f, p_maxDegreesDelta / angle));
 		}
 
 		// Applies p_b first, then p_a.

@@ -18,11 +18,6 @@ namespace UnityEngine
 		}
 
 		public static Vector2 zero => new Vector2(0f, 0f);
-		public static Vector2 one => new Vector2(1f, 1f);
-		public static Vector2 up => new Vector2(0f, 1f);
-		public static Vector2 down => new Vector2(0f, -1f);
-		public static Vector2 right => new Vector2(1f, 0f);
-		public static Vector2 left => new Vector2(-1f, 0f);
 
 		public float this[int p_index]
 		{
@@ -63,65 +58,9 @@ namespace UnityEngine
 			}
 		}
 
-		public void Set(float p_x, float p_y)
-		{
-			x = p_x;
-			y = p_y;
-		}
-
 		public void Normalize()
 		{
 			this = normalized;
-		}
-
-		public void Scale(Vector2 p_scale)
-		{
-			x *= p_scale.x;
-			y *= p_scale.y;
-		}
-
-		public static float Dot(Vector2 p_a, Vector2 p_b) => p_a.x * p_b.x + p_a.y * p_b.y;
-		public static Vector2 Scale(Vector2 p_a, Vector2 p_b) => new Vector2(p_a.x * p_b.x, p_a.y * p_b.y);
-		public static float Distance(Vector2 p_a, Vector2 p_b) => (p_a - p_b).magnitude;
-		public static Vector2 Min(Vector2 p_a, Vector2 p_b) => new Vector2(Math.Min(p_a.x, p_b.x), Math.Min(p_a.y, p_b.y));
-		public static Vector2 Max(Vector2 p_a, Vector2 p_b) => new Vector2(Math.Max(p_a.x, p_b.x), Math.Max(p_a.y, p_b.y));
-
-		public static Vector2 Lerp(Vector2 p_a, Vector2 p_b, float p_t)
-		{
-			float t = Mathf.Clamp01(p_t);
-			return new Vector2(p_a.x + (p_b.x - p_a.x) * t, p_a.y + (p_b.y - p_a.y) * t);
-		}
-
-		public static Vector2 MoveTowards(Vector2 p_current, Vector2 p_target, float p_maxDistanceDelta)
-		{
-			Vector2 delta = p_target - p_current;
-			float distance = delta.magnitude;
-			if (distance <= p_maxDistanceDelta || distance == 0f)
-			{
-				return p_target;
-			}
-			return p_current + delta / distance * p_maxDistanceDelta;
-		}
-
-		public static Vector2 Reflect(Vector2 p_inDirection, Vector2 p_inNormal)
-		{
-			return p_inDirection - 2f * Dot(p_inNormal, p_inDirection) * p_inNormal;
-		}
-
-		// Unsigned angle in degrees, 0..180.
-		public static float Angle(Vector2 p_from, Vector2 p_to)
-		{
-			float dot = Dot(p_from.normalized, p_to.normalized);
-			return MathF.Acos(Mathf.Clamp(dot, -1f, 1f)) * Mathf.Rad2Deg;
-		}
-
-		public static Vector2 ClampMagnitude(Vector2 p_vector, float p_maxLength)
-		{
-			if (p_vector.sqrMagnitude > p_maxLength * p_maxLength)
-			{
-				return p_vector.normalized * p_maxLength;
-			}
-			return p_vector;
 		}
 
 		public static Vector2 operator +(Vector2 p_a, Vector2 p_b) => new Vector2(p_a.x + p_b.x, p_a.y + p_b.y);

@@ -63,13 +63,6 @@ namespace UnityEngine
 		public float sqrMagnitude => x * x + y * y + z * z;
 		public Vector3 normalized => Normalize(this);
 
-		public void Set(float p_x, float p_y, float p_z)
-		{
-			x = p_x;
-			y = p_y;
-			z = p_z;
-		}
-
 		public void Normalize()
 		{
 			this = Normalize(this);
@@ -93,8 +86,6 @@ namespace UnityEngine
 			return zero;
 		}
 
-		public static float Magnitude(Vector3 p_value) => p_value.magnitude;
-		public static float SqrMagnitude(Vector3 p_value) => p_value.sqrMagnitude;
 		public static float Dot(Vector3 p_a, Vector3 p_b) => p_a.x * p_b.x + p_a.y * p_b.y + p_a.z * p_b.z;
 		public static Vector3 Scale(Vector3 p_a, Vector3 p_b) => new Vector3(p_a.x * p_b.x, p_a.y * p_b.y, p_a.z * p_b.z);
 		public static float Distance(Vector3 p_a, Vector3 p_b) => (p_a - p_b).magnitude;
@@ -116,17 +107,6 @@ namespace UnityEngine
 			return new Vector3(p_a.x + (p_b.x - p_a.x) * p_t, p_a.y + (p_b.y - p_a.y) * p_t, p_a.z + (p_b.z - p_a.z) * p_t);
 		}
 
-		public static Vector3 MoveTowards(Vector3 p_current, Vector3 p_target, float p_maxDistanceDelta)
-		{
-			Vector3 delta = p_target - p_current;
-			float distance = delta.magnitude;
-			if (distance <= p_maxDistanceDelta || distance == 0f)
-			{
-				return p_target;
-			}
-			return p_current + delta / distance * p_maxDistanceDelta;
-		}
-
 		// Mirrors p_inDirection about the plane whose normal is p_inNormal.
 		public static Vector3 Reflect(Vector3 p_inDirection, Vector3 p_inNormal)
 		{
@@ -138,51 +118,6 @@ namespace UnityEngine
 		{
 			float dot = Dot(p_from.normalized, p_to.normalized);
 			return MathF.Acos(Mathf.Clamp(dot, -1f, 1f)) * Mathf.Rad2Deg;
-		}
-
-		public static Vector3 Project(Vector3 p_vector, Vector3 p_onNormal)
-		{
-			float sqrLength = Dot(p_onNormal, p_onNormal);
-			if (sqrLength < Mathf.Epsilon)
-			{
-				return zero;
-			}
-			return p_onNormal * (Dot(p_vector, p_onNormal) / sqrLength);
-		}
-
-		public static Vector3 ProjectOnPlane(Vector3 p_vector, Vector3 p_planeNormal)
-		{
-			return p_vector - Project(p_vector, p_planeNormal);
-		}
-
-		public static Vector3 ClampMagnitude(Vector3 p_vector, float p_maxLength)
-		{
-			if (p_vector.sqrMagnitude > p_maxLength * p_maxLength)
-			{
-				return p_vector.normalized * p_maxLength;
-			}
-			return p_vector;
-		}
-
-		// Same critically damped spring as Mathf.SmoothDamp, applied to the whole vector.
-		public static Vector3 SmoothDamp(Vector3 p_current, Vector3 p_target, ref Vector3 p_currentVelocity, float p_smoothTime, float p_maxSpeed, float p_deltaTime)
-		{
-			float smoothTime = Math.Max(0.0001f, p_smoothTime);
-			float omega = 2f / smoothTime;
-			float t = omega * p_deltaTime;
-			float decay = 1f / (1f + t + 0.48f * t * t + 0.235f * t * t * t);
-			Vector3 change = ClampMagnitude(p_current - p_target, p_maxSpeed * smoothTime);
-			Vector3 goal = p_current - change;
-			Vector3 temp = (p_currentVelocity + omega * change) * p_deltaTime;
-			p_currentVelocity = (p_currentVelocity - omega * temp) * decay;
-			Vector3 result = goal + (change + temp) * decay;
-			// Never overshoot the original target.
-			if (Dot(p_target - p_current, result - p_target) > 0f)
-			{
-				result = p_target;
-				p_currentVelocity = zero;
-			}
-			return result;
 		}
 
 		public static Vector3 operator +(Vector3 p_a, Vector3 p_b) => new Vector3(p_a.x + p_b.x, p_a.y + p_b.y, p_a.z + p_b.z);

@@ -29,12 +29,8 @@ namespace UnityEngine
 		public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type p_type) { return _gameObject.GetComponent(p_type); }
 		public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(); }
 
 		public void SendMessage(string p_method) { _gameObject.SendMessage(p_method); }
-		public void SendMessage(string p_method, object p_value) { _gameObject.SendMessage(p_method, p_value); }
-		public bool CompareTag(string p_tag) { return _gameObject.CompareTag(p_tag); }
 	}
 
 	public class Behaviour : Component
@@ -66,15 +62,6 @@ namespace UnityEngine
 			return Runtime.StartCoroutine(this, p_routine);
 		}
 
-		public void StopAllCoroutines()
-		{
-			Runtime.StopCoroutines(this);
-		}
-
-		public static void print(object p_message)
-		{
-			Debug.Log(p_message);
-		}
 	}
 
 	public class YieldInstruction

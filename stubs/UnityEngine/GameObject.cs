@@ -28,12 +28,6 @@ namespace UnityEngine
 			Runtime.Register(this);
 		}
 
-		public GameObject(string p_name, params Type[] p_components) : this(p_name)
-		{
-			foreach(Type type in p_components)
-				AddComponent(type);
-		}
-
 		public Transform transform
 		{
 			get { return _transform; }
@@ -61,11 +55,6 @@ namespace UnityEngine
 			active = p_state;
 			for(int i = 0; i < _transform.childCount; i++)
 				_transform.GetChild(i).gameObject.SetActiveRecursively(p_state);
-		}
-
-		public bool CompareTag(string p_tag)
-		{
-			return tag == p_tag;
 		}
 
 		#region Components
@@ -116,25 +105,6 @@ namespace UnityEngine
 			}
 			return found.ToArray();
 		}
-
-		public Component[] GetComponents(Type p_type)
-		{
-			return _components.FindAll(c => !c._destroyed && p_type.IsInstanceOfType(c)).ToArray();
-		}
-
-		public T GetComponentInChildren<T>()
-		{
-			T[] found = GetComponentsInChildren<T>();
-			return found.Length > 0 ? found[0] : default(T);
-		}
-
-		public T[] GetComponentsInChildren<T>()
-		{
-			List<T> found = new List<T>(GetComponents<T>());
-			for(int i = 0; i < _transform.childCount; i++)
-				found.AddRange(_transform.GetChild(i).gameObject.GetComponentsInChildren<T>());
-			return found.ToArray();
-		}
 		#endregion
 
 		#region Shortcuts
@@ -147,38 +117,19 @@ namespace UnityEngine
 		#endregion
 
 		#region Messages
+		/// <summary>Calls the method by name on the object's behaviours; an error is logged when none has it.</summary>
 		public void SendMessage(string p_method)
-		{
-			SendMessage(p_method, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string p_method, object p_value)
-		{
-			SendMessage(p_method, p_value, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string p_method, object p_value, SendMessageOptions p_options)
 		{
 			bool received = false;
 			foreach(Component component in _components.ToArray())
 			{
 				MonoBehaviour behaviour = component as MonoBehaviour;
 				if(behaviour != null && !behaviour._destroyed)
-					received |= Runtime.Call(behaviour, p_method, p_value == null ? null : new object[] { p_value }, true);
+					received |= Runtime.Call(behaviour, p_method, null);
 			}
-			if(!received && p_options == SendMessageOptions.RequireReceiver)
+			if(!received)
 				Debug.LogError("SendMessage " + p_method + " has no receiver!");
 		}
 		#endregion
-
-		public static GameObject Find(string p_name)
-		{
-			return Runtime.Find(p_name);
-		}
-
-		public static GameObject FindWithTag(string p_tag)
-		{
-			return Runtime.FindWithTag(p_tag);
-		}
 	}
 }

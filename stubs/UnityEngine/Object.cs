@@ -62,19 +62,6 @@ namespace UnityEngine
 			Runtime.MarkDestroy(p_object);
 		}
 
-		public static void Destroy(Object p_object, float p_time)
-		{
-			if(p_time <= 0)
-				Runtime.MarkDestroy(p_object);
-			else
-				Runtime.DestroyLater(p_object, p_time);
-		}
-
-		public static void DestroyImmediate(Object p_object)
-		{
-			Runtime.MarkDestroy(p_object);
-		}
-
 		public static Object Instantiate(Object p_original)
 		{
 			return Runtime.Instantiate(p_original, null, null);
@@ -85,17 +72,6 @@ namespace UnityEngine
 			return Runtime.Instantiate(p_original, p_position, p_rotation);
 		}
 
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return (T)FindObjectOfType(typeof(T));
-		}
-
-		public static Object FindObjectOfType(Type p_type)
-		{
-			Object[] found = FindObjectsOfType(p_type);
-			return found.Length > 0 ? found[0] : null;
-		}
-
 		public static Object[] FindObjectsOfType(Type p_type)
 		{
 			return Runtime.FindObjectsOfType(p_type);
@@ -104,11 +80,6 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
 	public class HideInInspector : Attribute
-	{
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute
 	{
 	}
 
@@ -135,11 +106,5 @@ namespace UnityEngine
 	{
 		World,
 		Self
-	}
-
-	public enum SendMessageOptions
-	{
-		RequireReceiver,
-		DontRequireReceiver
 	}
 }

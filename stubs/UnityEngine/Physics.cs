@@ -7,7 +7,6 @@ namespace UnityEngine
 {
 	public enum ForceMode
 	{
-		Force,
 		Impulse,
 		VelocityChange
 	}
@@ -162,12 +161,12 @@ namespace UnityEngine
 		public bool useGravity = true;
 		public bool freezeRotation;
 		public bool detectCollisions = true;
-		public float mass = 1;
 		internal Collider _contact;
 
 		public void AddForce(Vector3 p_force, ForceMode p_mode)
 		{
-			velocity += p_mode == ForceMode.Impulse || p_mode == ForceMode.Force ? p_force / mass : p_force;
+			// A body of unit mass: an impulse and a velocity change move it alike.
+			velocity += p_force;
 		}
 	}
 

@@ -14,7 +14,6 @@ namespace UnityEngine
 		private static readonly List<MonoBehaviour> _pendingStarts = new List<MonoBehaviour>();
 		private static readonly List<Coroutine> _coroutines = new List<Coroutine>();
 		private static readonly List<Object> _toDestroy = new List<Object>();
-		private static readonly Dictionary<Object, float> _destroyLater = new Dictionary<Object, float>();
 		private static readonly Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
 		private static readonly Dictionary<int, Action> _levels = new Dictionary<int, Action>();
 		private static int _suspended;
@@ -38,7 +37,6 @@ namespace UnityEngine
 			}
 			_pendingStarts.Clear();
 			_coroutines.Clear();
-			_destroyLater.Clear();
 			_mouseOver = null;
 			BeginLoad();
 			_levels[p_index]();
@@ -85,15 +83,6 @@ namespace UnityEngine
 			Broadcast("OnGUI");
 			MouseEvents();
 
-			foreach(Object target in new List<Object>(_destroyLater.Keys))
-			{
-				_destroyLater[target] -= Time.deltaTime;
-				if(_destroyLater[target] <= 0)
-				{
-					_destroyLater.Remove(target);
-					MarkDestroy(target);
-				}
-			}
 			while(_toDestroy.Count > 0)
 			{
 				Object target = _toDestroy[0];
@@ -142,7 +131,7 @@ namespace UnityEngine
 						continue;
 					behaviour._awoken = true;
 					woken.Add(behaviour);
-					Call(behaviour, "Awake", null, false);
+					Call(behaviour, "Awake", null);
 				}
 			}
 			foreach(MonoBehaviour behaviour in woken)
@@ -158,7 +147,7 @@ namespace UnityEngine
 			if(p_behaviour._onEnabled)
 				return;
 			p_behaviour._onEnabled = true;
-			Call(p_behaviour, "OnEnable", null, false);
+			Call(p_behaviour, "OnEnable", null);
 			if(!p_behaviour._started && !p_behaviour._startPending)
 			{
 				p_behaviour._startPending = true;
@@ -171,7 +160,7 @@ namespace UnityEngine
 			if(!p_behaviour._onEnabled)
 				return;
 			p_behaviour._onEnabled = false;
-			Call(p_behaviour, "OnDisable", null, false);
+			Call(p_behaviour, "OnDisable", null);
 		}
 
 		internal static void EnabledChanged(Behaviour p_behaviour)
@@ -216,7 +205,7 @@ namespace UnityEngine
 				if(!behaviour._enabled || !behaviour.gameObject._active)
 					continue;
 				behaviour._started = true;
-				Call(behaviour, "Start", null, false);
+				Call(behaviour, "Start", null);
 			}
 		}
 
@@ -233,7 +222,7 @@ namespace UnityEngine
 				{
 					MonoBehaviour behaviour = component as MonoBehaviour;
 					if(behaviour != null && Running(behaviour))
-						Call(behaviour, p_message, null, false);
+						Call(behaviour, p_message, null);
 				}
 			}
 		}
@@ -245,7 +234,7 @@ namespace UnityEngine
 			{
 				MonoBehaviour behaviour = component as MonoBehaviour;
 				if(behaviour != null && behaviour._enabled && behaviour._awoken && !behaviour._destroyed)
-					Call(behaviour, p_message, p_argument == null ? null : new object[] { p_argument }, false);
+					Call(behaviour, p_message, p_argument == null ? null : new object[] { p_argument });
 			}
 		}
 
@@ -253,7 +242,7 @@ namespace UnityEngine
 		/// Calls a method by name, public or not, the most derived declaration winning; false when
 		/// the class has none.
 		/// </summary>
-		internal static bool Call(MonoBehaviour p_behaviour, string p_method, object[] p_args, bool p_anyArguments)
+		internal static bool Call(MonoBehaviour p_behaviour, string p_method, object[] p_args)
 		{
 			int count = p_args == null ? 0 : p_args.Length;
 			Type type = p_behaviour.GetType();
@@ -265,7 +254,7 @@ namespace UnityEngine
 				{
 					foreach(MethodInfo candidate in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
-						if(candidate.Name == p_method && (candidate.GetParameters().Length == count || (p_anyArguments && candidate.GetParameters().Length == 0)))
+						if(candidate.Name == p_method && candidate.GetParameters().Length == count)
 						{
 							method = candidate;
 							break;
@@ -295,11 +284,6 @@ namespace UnityEngine
 		{
 			if(p_target != null && !_toDestroy.Contains(p_target))
 				_toDestroy.Add(p_target);
-		}
-
-		internal static void DestroyLater(Object p_target, float p_time)
-		{
-			_destroyLater[p_target] = p_time;
 		}
 
 		private static void DestroyNow(Object p_target)
@@ -333,7 +317,7 @@ namespace UnityEngine
 			if(behaviour != null && behaviour._awoken && !behaviour._destroyed)
 			{
 				Disable(behaviour);
-				Call(behaviour, "OnDestroy", null, false);
+				Call(behaviour, "OnDestroy", null);
 			}
 			p_component._destroyed = true;
 			_coroutines.RemoveAll(c => c._owner == p_component);
@@ -350,11 +334,6 @@ namespace UnityEngine
 			if(Step(coroutine))
 				_coroutines.Add(coroutine);
 			return coroutine;
-		}
-
-		internal static void StopCoroutines(MonoBehaviour p_owner)
-		{
-			_coroutines.RemoveAll(c => c._owner == p_owner);
 		}
 
 		private static void StepCoroutines()
@@ -539,15 +518,6 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		internal static GameObject Find(string p_name)
-		{
-			return _objects.Find(o => o._active && o.name == p_name);
-		}
-
-		internal static GameObject FindWithTag(string p_tag)
-		{
-			return _objects.Find(o => o._active && o.tag == p_tag);
-		}
 
 		internal static void RequestLevel(int p_index)
 		{

@@ -74,6 +74,16 @@ public static class Play
 		return robots;
 	}
 
+	public static bool Exists(string p_name)
+	{
+		foreach(Transform transform in Object.FindObjectsOfType(typeof(Transform)))
+		{
+			if(transform.name == p_name)
+				return true;
+		}
+		return false;
+	}
+
 	public static bool Logged(string p_start)
 	{
 		return log.Exists(l => l.StartsWith(p_start));

@@ -77,9 +77,13 @@ namespace UnityEngine
 			return clip != null && Play(clip.name);
 		}
 
+		/// <summary>The state that stops playing is rewound, as a stopped state is in Unity.</summary>
 		public bool Play(string p_name)
 		{
-			_playing = this[p_name];
+			AnimationState state = this[p_name];
+			if(_playing != null && _playing != state)
+				_playing.time = 0;
+			_playing = state;
 			return _playing != null;
 		}
 

@@ -121,7 +121,7 @@ public class HeroTests
 		Assert.True(hitBox.active);
 		Assert.Equal(0.65f, ahead.energy, 3);
 		Assert.Equal(1f, behind.energy);
-		Assert.True(Play.Exists("HitEffect(Clone)"));
+		Assert.NotNull(Play.Spawned("HitEffect(Clone)"));
 		Assert.Equal(1, hero.audio.oneShots);
 		Assert.Equal("attack", hero.audio.lastOneShot.name);
 		Assert.NotEqual(0, Vector3.Angle(Vector3.up, Quaternion.Euler(0, 0, camera.transform.eulerAngles.z) * Vector3.up), 1);
@@ -183,7 +183,7 @@ public class HeroTests
 		Assert.Same(hero._specialAttacks[Buttons.ATTACK_1].attack, hero.currentBehavior);
 		Assert.Equal(0, hero.specialBar);
 		Play.Wait(0.1f);
-		Assert.True(Play.Exists("SpecialEffect(Clone)"));
+		Assert.NotNull(Play.Spawned("SpecialEffect(Clone)"));
 	}
 
 	[Fact]

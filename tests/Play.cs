@@ -74,14 +74,15 @@ public static class Play
 		return robots;
 	}
 
-	public static bool Exists(string p_name)
+	/// <summary>The live object of that name in the scene, or null.</summary>
+	public static GameObject Spawned(string p_name)
 	{
 		foreach(Transform transform in Object.FindObjectsOfType(typeof(Transform)))
 		{
 			if(transform.name == p_name)
-				return true;
+				return transform.gameObject;
 		}
-		return false;
+		return null;
 	}
 
 	public static bool Logged(string p_start)

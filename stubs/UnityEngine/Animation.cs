@@ -22,11 +22,21 @@ namespace UnityEngine
 		public float time;
 		public float speed = 1;
 		public float length;
+		internal bool _playing;
+		internal float _fadeOut = -1;
 
 		public float normalizedTime
 		{
 			get { return length > 0 ? time / length : 0; }
 			set { time = value * length; }
+		}
+
+		// A state that stops is rewound, as in Unity.
+		internal void Stop()
+		{
+			_playing = false;
+			_fadeOut = -1;
+			time = 0;
 		}
 	}
 
@@ -36,8 +46,6 @@ namespace UnityEngine
 		public List<AnimationClip> clips = new List<AnimationClip>();
 		[System.NonSerialized]
 		private Dictionary<string, AnimationState> _states;
-		[System.NonSerialized]
-		private AnimationState _playing;
 
 		public void AddClip(AnimationClip p_clip, string p_name)
 		{
@@ -47,29 +55,45 @@ namespace UnityEngine
 			_states = null;
 		}
 
-		public AnimationState this[string p_name]
+		private Dictionary<string, AnimationState> states
 		{
 			get
 			{
 				if(_states == null)
 				{
 					_states = new Dictionary<string, AnimationState>();
-					foreach(AnimationClip clip in clips)
+					foreach(AnimationClip added in clips)
 					{
 						AnimationState state = new AnimationState();
-						state.name = clip.name;
-						state.length = clip.length;
-						_states[clip.name] = state;
+						state.name = added.name;
+						state.length = added.length;
+						_states[added.name] = state;
 					}
 				}
+				return _states;
+			}
+		}
+
+		public AnimationState this[string p_name]
+		{
+			get
+			{
 				AnimationState found;
-				return _states.TryGetValue(p_name, out found) ? found : null;
+				return states.TryGetValue(p_name, out found) ? found : null;
 			}
 		}
 
 		public bool isPlaying
 		{
-			get { return _playing != null; }
+			get
+			{
+				foreach(AnimationState state in states.Values)
+				{
+					if(state._playing)
+						return true;
+				}
+				return false;
+			}
 		}
 
 		public bool Play()
@@ -77,31 +101,59 @@ namespace UnityEngine
 			return clip != null && Play(clip.name);
 		}
 
-		/// <summary>The state that stops playing is rewound, as a stopped state is in Unity.</summary>
+		/// <summary>Plays the state at once and stops every other.</summary>
 		public bool Play(string p_name)
 		{
-			AnimationState state = this[p_name];
-			if(_playing != null && _playing != state)
-				_playing.time = 0;
-			_playing = state;
-			return _playing != null;
+			AnimationState target = this[p_name];
+			foreach(AnimationState state in states.Values)
+			{
+				if(state != target)
+					state.Stop();
+			}
+			if(target == null)
+				return false;
+			target._playing = true;
+			target._fadeOut = -1;
+			return true;
 		}
 
-		/// <summary>Makes the state the playing one; no blending is kept.</summary>
 		public void CrossFade(string p_name)
 		{
-			Play(p_name);
+			CrossFade(p_name, 0.3f);
 		}
 
+		/// <summary>Plays the state; the others go on playing while they fade out over the fade length, then stop.</summary>
 		public void CrossFade(string p_name, float p_fadeLength)
 		{
-			Play(p_name);
+			AnimationState target = this[p_name];
+			foreach(AnimationState state in states.Values)
+			{
+				if(state != target && state._playing && state._fadeOut < 0)
+					state._fadeOut = p_fadeLength;
+			}
+			if(target != null)
+			{
+				target._playing = true;
+				target._fadeOut = -1;
+			}
 		}
 
 		internal void Advance(float p_deltaTime)
 		{
-			if(_playing != null && enabled)
-				_playing.time += p_deltaTime * _playing.speed;
+			if(!enabled)
+				return;
+			foreach(AnimationState state in states.Values)
+			{
+				if(!state._playing)
+					continue;
+				state.time += p_deltaTime * state.speed;
+				if(state._fadeOut >= 0)
+				{
+					state._fadeOut -= p_deltaTime;
+					if(state._fadeOut <= 0)
+						state.Stop();
+				}
+			}
 		}
 	}
 

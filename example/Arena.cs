@@ -32,10 +32,15 @@ public static class Arena
 				width = 160;
 				height = 48;
 			}
-			else if(p_name.Contains("_button_") || p_name.Contains("_bt_") || p_name == "blackdot")
+			else if(p_name.Contains("_button_") || p_name.Contains("_bt_"))
 			{
 				width = 32;
 				height = 32;
+			}
+			else if(p_name == "blackdot")
+			{
+				width = 1;
+				height = 1;
 			}
 			texture = new Texture2D(width, height);
 			texture.name = p_name;

@@ -225,7 +225,7 @@ public static class Arena
 	{
 		GameObject element = Make(p_name, p_parent, Vector3.zero);
 		element.layer = HUD_LAYER;
-		Renderer renderer = element.AddComponent<MeshRenderer>();
+		Renderer renderer = element.AddComponent<Renderer>();
 		string[] slots = { "_MainTex", "_OverTex", "_AuxTex" };
 		for(int i = 0; i < p_textures.Length; i++)
 			renderer.sharedMaterial.SetTexture(slots[i], Texture(p_textures[i]));

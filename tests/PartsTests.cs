@@ -214,7 +214,7 @@ public class PartsTests
 			GUICamera(10);
 			GameObject sprite = Make("Sprite", Vector3.zero);
 			sprite.layer = 10;
-			sprite.AddComponent<MeshRenderer>();
+			sprite.AddComponent<Renderer>();
 			GUI3DSprite hud = sprite.AddComponent<GUI3DSprite>();
 			hud.alignHorizontal = GUI3DAlignmentHorizontal.LEFT;
 			hud.alignVertical = GUI3DAlignmentVertical.TOP;

@@ -142,10 +142,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class MeshRenderer : Renderer
-	{
-	}
-
 	public class TextMesh : Component
 	{
 		public string text;

@@ -56,7 +56,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider;
-		public GameObject gameObject;
 	}
 
 	#region Colliders
@@ -343,7 +342,6 @@ namespace UnityEngine
 				{
 					Collision collision = new Collision();
 					collision.collider = contact;
-					collision.gameObject = contact.gameObject;
 					Runtime.Send(body.gameObject, "OnCollisionEnter", collision);
 				}
 				body._contact = contact;

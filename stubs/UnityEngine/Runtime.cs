@@ -113,11 +113,11 @@ namespace UnityEngine
 		internal static void ComponentAdded(Component p_component)
 		{
 			if(Live(p_component.gameObject))
-				Wake(new GameObject[] { p_component.gameObject }, p_component);
+				Wake(new GameObject[] { p_component.gameObject });
 		}
 
 		/// <summary>Awake for every behaviour of the given objects first, then OnEnable.</summary>
-		private static void Wake(GameObject[] p_objects, Component p_only = null)
+		private static void Wake(GameObject[] p_objects)
 		{
 			List<MonoBehaviour> woken = new List<MonoBehaviour>();
 			foreach(GameObject gameObject in p_objects)
@@ -127,7 +127,7 @@ namespace UnityEngine
 				foreach(Component component in gameObject._components.ToArray())
 				{
 					MonoBehaviour behaviour = component as MonoBehaviour;
-					if(behaviour == null || behaviour._awoken || (p_only != null && component != p_only))
+					if(behaviour == null || behaviour._awoken)
 						continue;
 					behaviour._awoken = true;
 					woken.Add(behaviour);

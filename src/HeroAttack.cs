@@ -248,9 +248,9 @@ public class HeroAttack : HeroBehavior
 	/// </summary>
 	public void HitBoxCollision(BasicEnemy p_enemy, HeroHitBox p_box)
 	{
-		p_enemy.Damage(power);
-		
 		ActionEngine.instance.comboManager.Hit();
+		
+		p_enemy.Damage(power);
 		
 		if(hitEffect != null)
 			Instantiate(hitEffect, p_enemy.transform.position + Vector3.up, Quaternion.identity);

@@ -59,17 +59,24 @@ public class HudTests
 		Play.InGame();
 		ActionEngine engine = ActionEngine.instance;
 		HitsMenu hits = engine.hits;
-		bool single = false;
+		bool single = false, killed = false;
 		float lastHit = 0;
 		int count = 0;
 		// Swings until a five-hit combo; every frame the counter is hidden below two hits and reads
-		// the combo from two. The badges are checked on HitsMenu itself below.
-		for(int swing = 0; swing < 20 && count < 5; swing++)
+		// the combo from two, and a kill scores the combo count with its own hit. The badges are
+		// checked on HitsMenu itself below.
+		for(int swing = 0; swing < 20 && (count < 5 || !killed); swing++)
 		{
 			Play.Do("press attack_1");
 			for(int frame = 0; frame < 24; frame++)
 			{
+				int kills = LevelManager.instance.totalKilledEnemies, before = engine.scoreManager.score;
 				Runtime.Frame();
+				if(LevelManager.instance.totalKilledEnemies == kills + 1 && engine.comboManager.count == count + 1)
+				{
+					killed = true;
+					Assert.Equal(before + engine.comboManager.count, engine.scoreManager.score);
+				}
 				if(engine.comboManager.count > count)
 					lastHit = Time.time;
 				count = engine.comboManager.count;
@@ -82,7 +89,7 @@ public class HudTests
 				}
 			}
 		}
-		Assert.True(single);
+		Assert.True(single && killed);
 		Assert.True(count >= 5);
 
 		int score = engine.scoreManager.score;

@@ -122,6 +122,12 @@ public class PartsTests
 		Assert.Equal(4, line.position.x, 1);
 		Assert.InRange(bend.position.x, 3.9f, 4.6f);
 		Assert.True((curve.path.Project(bend.position).point - bend.position).magnitude < 0.05f);
+
+		// At the inner node the line turns the corner, forward and back.
+		Frames(8, delegate { linear.Move(1); });
+		Assert.True(line.position.z > 1.5f);
+		Frames(4, delegate { linear.Move(-1); });
+		Assert.True(line.position.x < 8.5f);
 	}
 
 	[Fact]
@@ -301,19 +307,21 @@ public class PartsTests
 	public void Job29_CharacterShadowHelperForwardsItsCameraEventsToTheShadowAbove()
 	{
 		CharacterShadow shadow = null;
-		GameObject eye = null;
+		Camera eye = null;
 		Level(delegate
 		{
 			GameObject character = Make("Character", Vector3.zero);
 			shadow = character.AddComponent<CharacterShadow>();
-			eye = Make("ShadowCamera", Vector3.up, character.transform);
-			eye.AddComponent<Camera>();
-			eye.AddComponent<CharacterShadowHelper>();
+			eye = Make("ShadowCamera", Vector3.up, character.transform).AddComponent<Camera>();
+			eye.gameObject.AddComponent<CharacterShadowHelper>();
 		});
-		eye.SendMessage("OnPreCull");
-		eye.SendMessage("OnPostRender");
-		eye.SendMessage("OnPostRender");
-		Assert.Equal(1, shadow.preCulls);
+		Runtime.Frame();
+		Assert.Equal(2, shadow.preCulls);
+		Assert.Equal(2, shadow.postRenders);
+
+		// A disabled camera does not render.
+		eye.enabled = false;
+		Runtime.Frame();
 		Assert.Equal(2, shadow.postRenders);
 	}
 

@@ -147,7 +147,7 @@ namespace com.aquiris.math.spline
 				float lengthSqr = line.sqrMagnitude;
 				float along = lengthSqr > 0f ? Mathf.Clamp(Vector3.Dot(position - start, line) / lengthSqr, 0f, 1f) : 0f;
 				float distance = (start + line * along - position).sqrMagnitude;
-				if (distance < bestDistance)
+				if (distance <= bestDistance)
 				{
 					bestDistance = distance;
 					best = i;

@@ -79,6 +79,7 @@ namespace UnityEngine
 				animation.Advance(Time.deltaTime);
 			StepCoroutines();
 			Broadcast("LateUpdate");
+			Render();
 			GUI.drawn.Clear();
 			Broadcast("OnGUI");
 			MouseEvents();
@@ -212,6 +213,23 @@ namespace UnityEngine
 		private static bool Running(MonoBehaviour p_behaviour)
 		{
 			return p_behaviour._started && p_behaviour._enabled && !p_behaviour._destroyed && p_behaviour.gameObject._active && !p_behaviour.gameObject._prefab;
+		}
+
+		/// <summary>The render pass: the behaviours on each enabled camera's object get OnPreCull, then OnPostRender.</summary>
+		private static void Render()
+		{
+			foreach(Camera camera in Camera.allCameras)
+			{
+				foreach(string message in new string[] { "OnPreCull", "OnPostRender" })
+				{
+					foreach(Component component in camera.gameObject._components.ToArray())
+					{
+						MonoBehaviour behaviour = component as MonoBehaviour;
+						if(behaviour != null && Running(behaviour))
+							Call(behaviour, message, null);
+					}
+				}
+			}
 		}
 
 		private static void Broadcast(string p_message)

@@ -30,6 +30,10 @@ public static class Program
 		{
 			p_output("page: " + p_name + "(" + string.Join(", ", p_args) + ")");
 		};
+		AudioSource.playHandler = delegate(AudioClip p_clip)
+		{
+			p_output("sound: " + p_clip.name);
+		};
 		Runtime.SetLevel(0, Arena.Build);
 		Runtime.LoadLevel(0);
 		Runtime.Frame();
@@ -65,6 +69,13 @@ public static class Program
 					Run(Number(word[2]));
 					Input.SetButton(word[1], false);
 				break;
+				case "down":
+				case "up":
+					if(word[1] == "mouse")
+						Input.SetMouseButton(0, word[0] == "down");
+					else
+						Input.SetButton(word[1], word[0] == "down");
+				break;
 				case "axis":
 					Input.SetAxis(word[1], Number(word[2]));
 				break;
@@ -86,6 +97,8 @@ public static class Program
 				case "screen":
 					foreach(GUIDrawn drawn in GUI.drawn)
 						p_output(string.Format(CultureInfo.InvariantCulture, "{0} at {1:0},{2:0} size {3:0}x{4:0} alpha {5:0.##}", drawn.what, drawn.rect.x, drawn.rect.y, drawn.rect.width, drawn.rect.height, drawn.alpha));
+					foreach(Camera camera in Camera.allCameras)
+						HUD(camera, p_output);
 				break;
 				case "status":
 					p_output(Status());
@@ -113,6 +126,24 @@ public static class Program
 	private static void Mouse(float p_x, float p_y)
 	{
 		Input.mousePosition = new Vector3(p_x, Screen.height - p_y, 0);
+	}
+
+	/// <summary>What the camera draws: each active renderer on its layers, with what the HUD scripts set on it.</summary>
+	private static void HUD(Camera p_camera, Action<string> p_output)
+	{
+		foreach(Renderer renderer in UnityEngine.Object.FindObjectsOfType(typeof(Renderer)))
+		{
+			if(!renderer.enabled || ((1 << renderer.gameObject.layer) & p_camera.cullingMask) == 0)
+				continue;
+			Material material = renderer.sharedMaterial;
+			Transform transform = renderer.transform;
+			Vector3 place = p_camera.WorldToScreenPoint(transform.position);
+			Vector3 scale = transform.localScale;
+			Vector3 rotation = transform.localEulerAngles;
+			p_output(string.Format(CultureInfo.InvariantCulture, "{0} ({1}) at {2:0},{3:0} alpha {4:0.##} ratio {5:0.##} scale {6:0.##},{7:0.##},{8:0.##} rotation {9:0;-0;0},{10:0;-0;0},{11:0;-0;0}",
+				material.mainTexture == null ? "none" : material.mainTexture.name, renderer.name, place.x, Screen.height - place.y, material.color.a, material.GetFloat("_Ratio"),
+				scale.x, scale.y, scale.z, rotation.x, rotation.y, rotation.z));
+		}
 	}
 
 	public static string Status()

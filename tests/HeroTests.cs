@@ -95,7 +95,7 @@ public class HeroTests
 		Assert.Equal("JUMP IN_AIR LAND IDLE", actions);
 		Assert.InRange(top, 1.8f, 2.3f);
 		Assert.Equal(0, hero.transform.position.y, 3);
-		Assert.Equal("land", hero._behaviors[HeroAction.LAND].audio.lastOneShot.name);
+		Assert.Equal(1, Play.Heard("land"));
 	}
 
 	[Fact]
@@ -122,8 +122,7 @@ public class HeroTests
 		Assert.Equal(0.65f, ahead.energy, 3);
 		Assert.Equal(1f, behind.energy);
 		Assert.NotNull(Play.Spawned("HitEffect(Clone)"));
-		Assert.Equal(1, hero.audio.oneShots);
-		Assert.Equal("attack", hero.audio.lastOneShot.name);
+		Assert.Equal(1, Play.Heard("attack"));
 		Assert.NotEqual(0, Vector3.Angle(Vector3.up, Quaternion.Euler(0, 0, camera.transform.eulerAngles.z) * Vector3.up), 1);
 
 		Play.Wait(0.1f);
@@ -133,7 +132,7 @@ public class HeroTests
 		Play.Wait(0.17f);
 		Assert.Equal(HeroAttackState.POST_HIT, ((HeroAttack)hero.currentBehavior).currentState);
 		Assert.Equal(0.3f, ahead.energy, 3);
-		Assert.Equal(2, hero.audio.oneShots);
+		Assert.Equal(2, Play.Heard("attack"));
 		Play.Do("press attack_2");
 		Assert.Equal("attack_c", Move(hero));
 
@@ -175,11 +174,11 @@ public class HeroTests
 		hero.specialBar = 1;
 		// attack_1 held through attack_a and on into attack_b, started by attack_2: over 0.5 s held
 		// while attacking.
-		Input.SetButton("attack_1", true);
+		Play.Do("down attack_1");
 		Play.Wait(0.35f);
 		Play.Do("press attack_2");
 		Play.Wait(0.25f);
-		Input.SetButton("attack_1", false);
+		Play.Do("up attack_1");
 		Assert.Same(hero._specialAttacks[Buttons.ATTACK_1].attack, hero.currentBehavior);
 		Assert.Equal(0, hero.specialBar);
 		Play.Wait(0.1f);

@@ -94,10 +94,10 @@ public class HudTests
 
 		int score = engine.scoreManager.score;
 		Assert.True(score > 0);
-		PointsMenu points = engine.pointsMenu;
-		GUI3DSprite[] digits = { points._firtsPoints, points._secPoints, points._thirdPoints, points._fortPoints, points._fifthPoints };
-		for(int i = 0, unit = 10000; i < digits.Length; i++, unit /= 10)
-			Assert.Equal(score / unit % 10 * 0.1f, Ratio(digits[i]), 4);
+		// The five score digits, as the host's screen lists them.
+		Play.Do("screen");
+		for(int i = 0, unit = 10000; i < 5; i++, unit /= 10)
+			Assert.True(Play.Logged(string.Format(System.Globalization.CultureInfo.InvariantCulture, "hud_numbers (Points{0}) at {1},30 alpha 1 ratio {2:0.#} ", i + 1, 160 + 20 * i, score / unit % 10 * 0.1f)));
 
 		while(Time.time < lastHit + 0.95f)
 			Runtime.Frame();
@@ -170,9 +170,9 @@ public class HudTests
 		Assert.Equal(112 + 166 / 1180f * 160, DrawnY("janela_dinamica_slider"), 1);
 		// Held a second: one step on the press, then one each 0.45 s.
 		Play.Do("move 520 330");
-		Input.SetMouseButton(0, true);
+		Play.Do("down mouse");
 		Play.Wait(1);
-		Input.SetMouseButton(0, false);
+		Play.Do("up mouse");
 		Play.Wait(0.5f);
 		Assert.Equal(112 + 433 / 1180f * 160, DrawnY("janela_dinamica_slider"), 1);
 		Play.ClickDrawn("janela_dinamica_button_up_normal");
@@ -229,18 +229,16 @@ public class HudTests
 	{
 		Play.InGame();
 		float start = Time.time;
-		AudioSource audio = ActionEngine.instance.environment.audio;
 		Transform camera = ActionEngine.instance.gamePlayCamera.transform;
 		List<float> times = new List<float>();
 		for(int frame = 0; frame < 60 * 40 && times.Count < 3; frame++)
 		{
-			int before = audio.oneShots;
+			int before = Play.Heard("explosion");
 			float roll = camera.eulerAngles.z;
 			Runtime.Frame();
-			if(audio.oneShots > before)
+			if(Play.Heard("explosion") > before)
 			{
 				times.Add(Time.time);
-				Assert.Equal("explosion", audio.lastOneShot.name);
 				Assert.InRange(Vector3.Angle(Quaternion.Euler(0, 0, roll) * Vector3.up, Quaternion.Euler(0, 0, camera.eulerAngles.z) * Vector3.up), 0.1f, 1);
 			}
 		}

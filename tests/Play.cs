@@ -85,6 +85,12 @@ public static class Play
 		return null;
 	}
 
+	/// <summary>How many times the clip was heard.</summary>
+	public static int Heard(string p_clip)
+	{
+		return log.FindAll(l => l == "sound: " + p_clip).Count;
+	}
+
 	public static bool Logged(string p_start)
 	{
 		return log.Exists(l => l.StartsWith(p_start));

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's animation and audio components (UnityEngine), written for this
 // project from the callers in src/: clips have the name and length the host gives, the playing
-// state's time runs with the frames, and audio sources keep their state without sound.
+// state's time runs with the frames, and audio sources keep their state and tell the host's
+// handler what starts playing, without sound.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -164,6 +165,9 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
+		/// <summary>The host's speakers: get each clip that starts playing while the listener's volume is above 0.</summary>
+		public static System.Action<AudioClip> playHandler;
+
 		public AudioClip clip;
 		public float volume = 1;
 		public bool loop;
@@ -178,18 +182,13 @@ namespace UnityEngine
 		public void Play()
 		{
 			_playing = true;
+			Heard(clip);
 		}
 
 		public void Stop()
 		{
 			_playing = false;
 		}
-
-		/// <summary>The last clip played over the source and how many were, for the host to read.</summary>
-		[System.NonSerialized]
-		public AudioClip lastOneShot;
-		[System.NonSerialized]
-		public int oneShots;
 
 		public void PlayOneShot(AudioClip p_clip)
 		{
@@ -198,8 +197,13 @@ namespace UnityEngine
 
 		public void PlayOneShot(AudioClip p_clip, float p_volume)
 		{
-			lastOneShot = p_clip;
-			oneShots++;
+			Heard(p_clip);
+		}
+
+		private static void Heard(AudioClip p_clip)
+		{
+			if(playHandler != null && p_clip != null && AudioListener.volume > 0)
+				playHandler(p_clip);
 		}
 	}
 

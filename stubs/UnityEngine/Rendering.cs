@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's cameras, renderers, materials, text meshes, particle emitters,
 // gizmos and GL (UnityEngine), written for this project from the callers in src/. Not a renderer:
-// nothing is drawn; cameras turn screen points into world points and rays.
+// nothing is drawn; cameras turn screen points into world points and rays, and world points into
+// screen points.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -57,6 +58,15 @@ namespace UnityEngine
 			Vector3 view = ViewPoint(p_screen);
 			Vector3 local = orthographic ? new Vector3(view.x, view.y, p_screen.z) : view * p_screen.z;
 			return transform.position + transform.rotation * local;
+		}
+
+		/// <summary>A world point in screen pixels, z the distance from the camera.</summary>
+		public Vector3 WorldToScreenPoint(Vector3 p_world)
+		{
+			Vector3 local = Quaternion.Inverse(transform.rotation) * (p_world - transform.position);
+			float halfHeight = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			float scale = orthographic ? 1 : 1 / local.z;
+			return new Vector3((local.x * scale / (halfHeight * Screen.width / Screen.height) + 1) * 0.5f * Screen.width, (local.y * scale / halfHeight + 1) * 0.5f * Screen.height, local.z);
 		}
 
 		public Ray ScreenPointToRay(Vector3 p_screen)

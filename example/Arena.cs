@@ -151,13 +151,11 @@ public static class Arena
 		engine.gamePlayCamera = arenaCamera;
 		engine.environment = environment;
 		engine.comboManager = comboManager;
-		engine.stageLimits = new StageLimits();
 		engine.gamePlayTrack = Track("GamePlayTrack");
 		engine.chefaoTrack = Track("ChefaoTrack");
 		engine.ambientSound = Track("AmbientSound");
 		engine.trilhaMenu = Sound("trilha_menu");
 		engine.trilhaGameOver = Sound("trilha_game_over");
-		engine.achievementManager = engineObject.AddComponent<AchievementManager>();
 		engine.bossArrivePositions = new Transform[] { Make("BossArrive", null, new Vector3(0, 0, 6)).transform };
 
 		BuildHUD(engine, guiCamera);
@@ -521,7 +519,7 @@ public static class Arena
 	private static T Enemy<T>(GameObject p_root) where T : BasicEnemy
 	{
 		p_root.tag = "Enemy";
-		p_root.AddComponent<Rigidbody>().freezeRotation = true;
+		p_root.AddComponent<Rigidbody>();
 		CapsuleCollider capsule = p_root.AddComponent<CapsuleCollider>();
 		capsule.center = new Vector3(0, 1, 0);
 		capsule.height = 2;

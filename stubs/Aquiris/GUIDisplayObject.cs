@@ -84,7 +84,6 @@ namespace com.aquiris.gui
 
 		public Vector2 size
 		{
-			get { return new Vector2(width, height); }
 			set
 			{
 				width = value.x;
@@ -138,7 +137,6 @@ namespace com.aquiris.gui
 
 		public Vector2 relativePivot
 		{
-			get { return _relativePivot; }
 			set
 			{
 				_relativePivot = value;
@@ -148,7 +146,6 @@ namespace com.aquiris.gui
 
 		public float relativePivotX
 		{
-			get { return _relativePivot.x; }
 			set
 			{
 				_relativePivot.x = value;
@@ -158,7 +155,6 @@ namespace com.aquiris.gui
 
 		public bool visible
 		{
-			get { return _visible; }
 			set { _visible = value; }
 		}
 

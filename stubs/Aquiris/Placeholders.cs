@@ -1,13 +1,6 @@
 // Working replacement for the parts of the studio framework that src/ imports but calls nothing from
-// (com.aquiris, com.aquiris.gui.events, com.aquiris.audio.audiomanager, com.aquiris.poolers): each
+// (com.aquiris.gui.events, com.aquiris.audio.audiomanager, com.aquiris.poolers): each
 // namespace holds only an empty internal class so that the using directives compile.
-
-namespace com.aquiris
-{
-	internal static class NamespacePlaceholder
-	{
-	}
-}
 
 namespace com.aquiris.gui.events
 {

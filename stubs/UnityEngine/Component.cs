@@ -11,7 +11,7 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return _gameObject; } }
 		public Transform transform { get { return _gameObject.transform; } }
-		public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
+		public string tag { get { return _gameObject.tag; } }
 
 		public override string name
 		{
@@ -20,11 +20,8 @@ namespace UnityEngine
 		}
 
 		public Rigidbody rigidbody { get { return _gameObject.rigidbody; } }
-		public Collider collider { get { return _gameObject.collider; } }
 		public Renderer renderer { get { return _gameObject.renderer; } }
 		public AudioSource audio { get { return _gameObject.audio; } }
-		public Animation animation { get { return _gameObject.animation; } }
-		public Camera camera { get { return _gameObject.camera; } }
 
 		public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type p_type) { return _gameObject.GetComponent(p_type); }

@@ -4,10 +4,6 @@ namespace UnityEngine
 {
 	public class Font : Object
 	{
-		public Font()
-		{
-		}
-
 		public Font(string p_name)
 		{
 			name = p_name;

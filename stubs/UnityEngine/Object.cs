@@ -47,11 +47,6 @@ namespace UnityEngine
 			return base.GetHashCode();
 		}
 
-		public override string ToString()
-		{
-			return name + " (" + GetType().Name + ")";
-		}
-
 		private static bool IsNull(Object p_object)
 		{
 			return ReferenceEquals(p_object, null) || p_object._destroyed;
@@ -60,11 +55,6 @@ namespace UnityEngine
 		public static void Destroy(Object p_object)
 		{
 			Runtime.MarkDestroy(p_object);
-		}
-
-		public static Object Instantiate(Object p_original)
-		{
-			return Runtime.Instantiate(p_original, null, null);
 		}
 
 		public static Object Instantiate(Object p_original, Vector3 p_position, Quaternion p_rotation)

@@ -1,13 +1,10 @@
 // Stand-in for the Unity engine's Quaternion (UnityEngine), written for this project: rotations in Unity's left-handed, y-up space, Euler angles in degrees applied Z, then X, then Y.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
 	public struct Quaternion
 	{
-		public const float kEpsilon = 1E-06f;
-
 		public float x;
 		public float y;
 		public float z;
@@ -22,32 +19,6 @@ namespace UnityEngine
 		}
 
 		public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
-
-		public float this[int p_index]
-		{
-			get
-			{
-				switch (p_index)
-				{
-					case 0: return x;
-					case 1: return y;
-					case 2: return z;
-					case 3: return w;
-					default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-				}
-			}
-			set
-			{
-				switch (p_index)
-				{
-					case 0: x = value; break;
-					case 1: y = value; break;
-					case 2: z = value; break;
-					case 3: w = value; break;
-					default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-				}
-			}
-		}
 
 		// Angles in degrees, each within [0, 360), such that Euler(eulerAngles) gives this rotation back.
 		public Vector3 eulerAngles
@@ -80,10 +51,6 @@ namespace UnityEngine
 					az = 0.0;
 				}
 				return new Vector3(WrapDegrees(ax), WrapDegrees(ay), WrapDegrees(az));
-			}
-			set
-			{
-				this = Euler(value);
 			}
 		}
 
@@ -235,28 +202,6 @@ namespace UnityEngine
 			Vector3 u = new Vector3(p_rotation.x, p_rotation.y, p_rotation.z);
 			Vector3 t = 2f * Vector3.Cross(u, p_point);
 			return p_point + p_rotation.w * t + Vector3.Cross(u, t);
-		}
-
-		public static bool operator ==(Quaternion p_a, Quaternion p_b) => Dot(p_a, p_b) > 0.999999f;
-		public static bool operator !=(Quaternion p_a, Quaternion p_b) => !(p_a == p_b);
-
-		public override bool Equals(object p_other)
-		{
-			if (!(p_other is Quaternion))
-			{
-				return false;
-			}
-			Quaternion other = (Quaternion)p_other;
-			return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w);
-		}
-
-		public override int GetHashCode() => HashCode.Combine(x, y, z, w);
-
-		public override string ToString() => ToString("F1");
-
-		public string ToString(string p_format)
-		{
-			return "(" + x.ToString(p_format, CultureInfo.InvariantCulture) + ", " + y.ToString(p_format, CultureInfo.InvariantCulture) + ", " + z.ToString(p_format, CultureInfo.InvariantCulture) + ", " + w.ToString(p_format, CultureInfo.InvariantCulture) + ")";
 		}
 
 		private static Quaternion Normalized(Quaternion p_q)

@@ -11,10 +11,6 @@ namespace UnityEngine
 		// Setting the seed restarts the sequence.
 		public static int seed
 		{
-			get
-			{
-				return _seed;
-			}
 			set
 			{
 				_seed = value;

@@ -15,23 +15,11 @@ namespace UnityEngine
 		public Vector3 origin
 		{
 			get => _origin;
-			set => _origin = value;
 		}
 
 		public Vector3 direction
 		{
 			get => _direction;
-			set => _direction = value.normalized;
-		}
-
-		public Vector3 GetPoint(float p_distance)
-		{
-			return _origin + _direction * p_distance;
-		}
-
-		public override string ToString()
-		{
-			return "Origin: " + _origin + ", Dir: " + _direction;
 		}
 	}
 }

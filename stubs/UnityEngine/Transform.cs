@@ -110,7 +110,6 @@ namespace UnityEngine
 		public Vector3 forward
 		{
 			get { return rotation * Vector3.forward; }
-			set { rotation = Quaternion.LookRotation(value); }
 		}
 
 		public Vector3 right
@@ -148,16 +147,6 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 p_direction)
 		{
 			return rotation * p_direction;
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 p_direction)
-		{
-			return Quaternion.Inverse(rotation) * p_direction;
-		}
-
-		public void LookAt(Transform p_target)
-		{
-			LookAt(p_target.position, Vector3.up);
 		}
 
 		public void LookAt(Vector3 p_target)

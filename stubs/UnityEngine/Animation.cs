@@ -29,7 +29,6 @@ namespace UnityEngine
 		public float normalizedTime
 		{
 			get { return length > 0 ? time / length : 0; }
-			set { time = value * length; }
 		}
 
 		// A state that stops is rewound, as in Unity.
@@ -81,19 +80,6 @@ namespace UnityEngine
 			{
 				AnimationState found;
 				return states.TryGetValue(p_name, out found) ? found : null;
-			}
-		}
-
-		public bool isPlaying
-		{
-			get
-			{
-				foreach(AnimationState state in states.Values)
-				{
-					if(state._playing)
-						return true;
-				}
-				return false;
 			}
 		}
 
@@ -160,7 +146,6 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public float length;
 	}
 
 	public class AudioSource : Behaviour

@@ -144,11 +144,6 @@ namespace UnityEngine
 				}
 				return sharedMaterial;
 			}
-			set
-			{
-				sharedMaterial = value;
-				_ownMaterial = true;
-			}
 		}
 	}
 

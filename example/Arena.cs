@@ -670,6 +670,11 @@ public static class Arena
 		life.mainCamera = p_mainCamera;
 
 		Agregor boss = Enemy<Agregor>(root);
+		// His own size: touching the hero (radius 0.5) his centre stands 2 from the hero's, in his strike band.
+		CapsuleCollider capsule = root.GetComponent<CapsuleCollider>();
+		capsule.center = new Vector3(0, 1.5f, 0);
+		capsule.height = 3;
+		capsule.radius = 1.5f;
 		boss.model = model;
 		boss.type = EnemyType.AGREGOR;
 		boss.actionRadius = 6;

@@ -114,6 +114,17 @@ public class EnemyTests
 		Assert.True(Until(() => Play.Robots().Exists(r => r.intention == EnemyActions.SURROUND && r.currentArea == heroArea && r.insideAttackArea), 10));
 		Assert.True(Until(() => hero.energy < energy, 5));
 		Assert.Contains(Play.Robots(), r => r.intention == EnemyActions.ATTACK);
+
+		// With the hero put behind the obstacle (3 wide, at x -10 z 10) a robot comes round it, never into it.
+		hero.transform.position = new Vector3(-13, 0, 7);
+		Func<Robot1, Vector3> at = r => ((Component)r).transform.position;
+		bool inside = false;
+		Assert.True(Until(() =>
+		{
+			inside |= Play.Robots().Exists(r => Mathf.Abs(at(r).x + 10) < 1.5f && Mathf.Abs(at(r).z - 10) < 1.5f);
+			return Play.Robots().Exists(r => Vector3.Distance(at(r), hero.transform.position) < 2.6f);
+		}, 8));
+		Assert.False(inside);
 	}
 
 	[Fact]
@@ -219,10 +230,12 @@ public class EnemyTests
 		Assert.Equal(0.7f, engine.chefaoTrack.audio.volume, 2);
 		Assert.Equal(0, engine.gamePlayTrack.audio.volume, 2);
 
-		// The fight: a swing every 0.6 s; the boss's own hit box landing on the hero counts as his attack.
+		// The fight: a swing every 0.6 s; the boss's own hit box landing on the hero counts as his strike,
+		// and the hero is healed after each so that he lasts the visit.
 		Hero hero = Play.hero;
 		GameObject melee = ((EnemyAttack)boss.attacks[0]).hitBoxes[0].gameObject;
-		bool struck = false, laughed = false, barShown = false;
+		bool laughed = false, barShown = false;
+		int strikes = 0;
 		float left = 0;
 		for(int frame = 0; frame < 60 * 40 && boss.intention != EnemyActions.GO_OUT; frame++)
 		{
@@ -230,7 +243,11 @@ public class EnemyTests
 			left = boss.energy;
 			Input.SetButton("attack_1", frame % 36 == 0);
 			Runtime.Frame();
-			struck |= melee.active && hero.energy < energy;
+			if(melee.active && hero.energy < energy)
+			{
+				strikes++;
+				hero.energy = 1;
+			}
 			laughed |= boss.audio.isPlaying && boss.audio.clip.name == "risada";
 			if(!barShown && boss.energy < 6)
 			{
@@ -245,7 +262,7 @@ public class EnemyTests
 		Assert.True(barShown);
 		Assert.Equal(EnemyActions.GO_OUT, boss.intention);
 		Assert.InRange(left, 2.01f, 2.35f);
-		Assert.True(struck);
+		Assert.True(strikes > 1);
 		Assert.True(laughed);
 		Assert.Equal(1, Count<LifePowerUp>());
 		Play.Wait(1.2f);

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's physics (UnityEngine), written for this project from the callers
-// in src/: colliders are plain boxes and spheres, bodies fall and rest on what is under them, and
-// triggers report the colliders they start to overlap. Approximate where the scripts do not care.
+// in src/: colliders are plain boxes and spheres, bodies fall and rest on what is under them and stop
+// at what they run into sideways, and triggers report the colliders they start to overlap.
+// Approximate where the scripts do not care.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -290,7 +291,8 @@ namespace UnityEngine
 			return p_enter >= 0 && p_enter <= exit;
 		}
 
-		/// <summary>Moves a collider by a motion; going down, it stops on the solid collider under it.</summary>
+		/// <summary>Moves a collider by a motion; going down, it stops on the solid collider under it, and
+		/// sideways it stops at the solid colliders it would run into (those it overlaps may move apart).</summary>
 		internal static Vector3 Settle(Collider p_collider, Vector3 p_position, Vector3 p_motion, ref CollisionFlags p_flags)
 		{
 			Vector3 min, max;
@@ -307,7 +309,57 @@ namespace UnityEngine
 					p_flags |= CollisionFlags.Below;
 				}
 			}
+			foreach(Collider other in Colliders())
+			{
+				if(p_collider.isTrigger || other.isTrigger || other == p_collider)
+					continue;
+				Vector3 normal;
+				float before = Gap(p_collider, Vector3.zero, other, out normal);
+				float after = Gap(p_collider, moved - p_position, other, out normal);
+				if(after < 0 && after < before)
+				{
+					moved += normal * (Mathf.Min(before, 0) - after);
+					p_flags |= CollisionFlags.Sides;
+				}
+			}
 			return moved;
+		}
+
+		/// <summary>How far apart two colliders are in the ground plane, the first shifted by an offset
+		/// (negative: how deep they overlap), and the way out for the first; apart if not level with each other.</summary>
+		private static float Gap(Collider p_a, Vector3 p_offset, Collider p_b, out Vector3 p_normal)
+		{
+			Vector3 minA, maxA, minB, maxB;
+			float radii = Footprint(p_a, p_offset, out minA, out maxA) + Footprint(p_b, Vector3.zero, out minB, out maxB);
+			Vector3 gap = Vector3.Max(minA - maxB, minB - maxA);
+			Vector3 away = minA + maxA - minB - maxB;
+			p_normal = new Vector3(Mathf.Max(gap.x, 0) * Mathf.Sign(away.x), 0, Mathf.Max(gap.z, 0) * Mathf.Sign(away.z));
+			if(minA.y + 0.05f >= maxB.y || minB.y + 0.05f >= maxA.y)
+				return float.MaxValue;
+			if(gap.x > 0 || gap.z > 0)
+			{
+				float distance = p_normal.magnitude;
+				p_normal /= distance;
+				return distance - radii;
+			}
+			// Overlapping footprints part along the shallower axis.
+			p_normal = gap.x > gap.z ? new Vector3(Mathf.Sign(away.x), 0, 0) : new Vector3(0, 0, Mathf.Sign(away.z));
+			return Mathf.Max(gap.x, gap.z) - radii;
+		}
+
+		/// <summary>The collider's world box shifted by an offset; a capsule's shrinks to its axis, and its radius is returned.</summary>
+		private static float Footprint(Collider p_collider, Vector3 p_offset, out Vector3 p_min, out Vector3 p_max)
+		{
+			p_collider.Bounds(out p_min, out p_max);
+			p_min += p_offset;
+			p_max += p_offset;
+			CapsuleCollider capsule = p_collider as CapsuleCollider;
+			if(capsule == null)
+				return 0;
+			Vector3 axis = (p_min + p_max) * 0.5f;
+			p_min = new Vector3(axis.x, p_min.y, axis.z);
+			p_max = new Vector3(axis.x, p_max.y, axis.z);
+			return capsule.radius;
 		}
 
 		/// <summary>One physics step: bodies fall and move, then triggers report new overlaps.</summary>
@@ -326,7 +378,7 @@ namespace UnityEngine
 				if(own != null && own.Live && body.detectCollisions)
 				{
 					body.transform.position = Settle(own, body.transform.position, body.velocity * step, ref flags);
-					if(flags != CollisionFlags.None)
+					if((flags & CollisionFlags.Below) != 0)
 					{
 						body.velocity.y = 0;
 						RaycastHit hit;

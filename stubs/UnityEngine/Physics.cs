@@ -16,7 +16,6 @@ namespace UnityEngine
 	{
 		None = 0,
 		Sides = 1,
-		Above = 2,
 		Below = 4
 	}
 

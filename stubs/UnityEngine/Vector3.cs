@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's Vector3 (UnityEngine), written for this project: a 3D vector in Unity's left-handed, y-up space.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -17,13 +16,6 @@ namespace UnityEngine
 			x = p_x;
 			y = p_y;
 			z = p_z;
-		}
-
-		public Vector3(float p_x, float p_y)
-		{
-			x = p_x;
-			y = p_y;
-			z = 0f;
 		}
 
 		public static Vector3 zero => new Vector3(0f, 0f, 0f);
@@ -68,13 +60,6 @@ namespace UnityEngine
 			this = Normalize(this);
 		}
 
-		public void Scale(Vector3 p_scale)
-		{
-			x *= p_scale.x;
-			y *= p_scale.y;
-			z *= p_scale.z;
-		}
-
 		// Vectors shorter than kEpsilon normalize to zero.
 		public static Vector3 Normalize(Vector3 p_value)
 		{
@@ -95,16 +80,6 @@ namespace UnityEngine
 		public static Vector3 Cross(Vector3 p_a, Vector3 p_b)
 		{
 			return new Vector3(p_a.y * p_b.z - p_a.z * p_b.y, p_a.z * p_b.x - p_a.x * p_b.z, p_a.x * p_b.y - p_a.y * p_b.x);
-		}
-
-		public static Vector3 Lerp(Vector3 p_a, Vector3 p_b, float p_t)
-		{
-			return LerpUnclamped(p_a, p_b, Mathf.Clamp01(p_t));
-		}
-
-		public static Vector3 LerpUnclamped(Vector3 p_a, Vector3 p_b, float p_t)
-		{
-			return new Vector3(p_a.x + (p_b.x - p_a.x) * p_t, p_a.y + (p_b.y - p_a.y) * p_t, p_a.z + (p_b.z - p_a.z) * p_t);
 		}
 
 		// Mirrors p_inDirection about the plane whose normal is p_inNormal.
@@ -142,12 +117,5 @@ namespace UnityEngine
 		}
 
 		public override int GetHashCode() => HashCode.Combine(x, y, z);
-
-		public override string ToString() => ToString("F1");
-
-		public string ToString(string p_format)
-		{
-			return "(" + x.ToString(p_format, CultureInfo.InvariantCulture) + ", " + y.ToString(p_format, CultureInfo.InvariantCulture) + ", " + z.ToString(p_format, CultureInfo.InvariantCulture) + ")";
-		}
 	}
 }

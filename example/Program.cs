@@ -103,6 +103,9 @@ public static class Program
 				case "status":
 					p_output(Status());
 				break;
+				case "where":
+					Where(p_output);
+				break;
 				case "quit":
 					return false;
 				default:
@@ -143,6 +146,18 @@ public static class Program
 			p_output(string.Format(CultureInfo.InvariantCulture, "{0} ({1}) at {2:0},{3:0} alpha {4:0.##} ratio {5:0.##} scale {6:0.##},{7:0.##},{8:0.##} rotation {9:0;-0;0},{10:0;-0;0},{11:0;-0;0}",
 				material.mainTexture == null ? "none" : material.mainTexture.name, renderer.name, place.x, Screen.height - place.y, material.color.a, material.GetFloat("_Ratio"),
 				scale.x, scale.y, scale.z, rotation.x, rotation.y, rotation.z));
+		}
+	}
+
+	/// <summary>The hero and each enemy on the ground plane, one line each.</summary>
+	private static void Where(Action<string> p_output)
+	{
+		Vector3 hero = ActionEngine.instance.environment.hero.transform.position;
+		p_output(string.Format(CultureInfo.InvariantCulture, "hero at {0:0.#},{1:0.#}", hero.x, hero.z));
+		foreach(BasicEnemy enemy in UnityEngine.Object.FindObjectsOfType(typeof(BasicEnemy)))
+		{
+			Vector3 place = enemy.transform.position;
+			p_output(string.Format(CultureInfo.InvariantCulture, "{0} at {1:0.#},{2:0.#} {3}", enemy.name, place.x, place.z, enemy.intention));
 		}
 	}
 

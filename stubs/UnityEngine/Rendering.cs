@@ -44,12 +44,17 @@ namespace UnityEngine
 			}
 		}
 
+		// Half the height of the view plane one unit ahead (perspective) or of the view rectangle (orthographic).
+		private float HalfHeight
+		{
+			get { return orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); }
+		}
+
 		// The point on the view plane one unit ahead (perspective) or the view rectangle (orthographic).
 		private Vector3 ViewPoint(Vector3 p_screen)
 		{
 			float aspect = (float)Screen.width / Screen.height;
-			float halfHeight = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-			return new Vector3((p_screen.x / Screen.width * 2 - 1) * halfHeight * aspect, (p_screen.y / Screen.height * 2 - 1) * halfHeight, 1);
+			return new Vector3((p_screen.x / Screen.width * 2 - 1) * HalfHeight * aspect, (p_screen.y / Screen.height * 2 - 1) * HalfHeight, 1);
 		}
 
 		/// <summary>A screen point in pixels, z the distance from the camera.</summary>
@@ -64,9 +69,8 @@ namespace UnityEngine
 		public Vector3 WorldToScreenPoint(Vector3 p_world)
 		{
 			Vector3 local = Quaternion.Inverse(transform.rotation) * (p_world - transform.position);
-			float halfHeight = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 			float scale = orthographic ? 1 : 1 / local.z;
-			return new Vector3((local.x * scale / (halfHeight * Screen.width / Screen.height) + 1) * 0.5f * Screen.width, (local.y * scale / halfHeight + 1) * 0.5f * Screen.height, local.z);
+			return new Vector3((local.x * scale / (HalfHeight * Screen.width / Screen.height) + 1) * 0.5f * Screen.width, (local.y * scale / HalfHeight + 1) * 0.5f * Screen.height, local.z);
 		}
 
 		public Ray ScreenPointToRay(Vector3 p_screen)

@@ -659,7 +659,7 @@ public static class Arena
 	{
 		GameObject root = Make("Agreggor", null, new Vector3(100, 100, 100));
 		GameObject model = Make("Model", root.transform, Vector3.zero);
-		Animated(model, Clip("boss_idle", 1), Clip("boss_fall", 1), Clip("boss_land", 1), Clip("boss_walk", 1), Clip("boss_hit", 0.5f), Clip("boss_attack", 1), Clip("boss_go_out", 1));
+		Animated(model, Clip("boss_idle", 1), Clip("boss_fall", 1), Clip("boss_land", 1), Clip("boss_walk", 1), Clip("boss_hit", 0.5f), Clip("boss_attack", 2.5f), Clip("boss_go_out", 1));
 		Transform behaviors = Make("Behaviors", root.transform, Vector3.zero).transform;
 
 		GameObject lifeObject = Make("AgreggorLife", root.transform, new Vector3(0, 3, 0));

@@ -230,9 +230,10 @@ public class EnemyTests
 		Assert.Equal(0.7f, engine.chefaoTrack.audio.volume, 2);
 		Assert.Equal(0, engine.gamePlayTrack.audio.volume, 2);
 
-		// The fight: a swing every 0.6 s; the boss's own hit box landing on the hero counts as his strike,
-		// and the hero is healed after each so that he lasts the visit.
+		// The fight from full energy, as the robots' blows before it fall at random: the A-B-C chain over
+		// and over; the boss's own hit box landing on the hero counts as his strike.
 		Hero hero = Play.hero;
+		hero.energy = 1;
 		GameObject melee = ((EnemyAttack)boss.attacks[0]).hitBoxes[0].gameObject;
 		bool laughed = false, barShown = false;
 		int strikes = 0;
@@ -241,13 +242,12 @@ public class EnemyTests
 		{
 			float energy = hero.energy;
 			left = boss.energy;
-			Input.SetButton("attack_1", frame % 36 == 0);
+			int beat = frame % 53;
+			Input.SetButton("attack_1", beat == 0 || beat == 6 || beat == 34);
+			Input.SetButton("attack_2", beat == 22);
 			Runtime.Frame();
 			if(melee.active && hero.energy < energy)
-			{
 				strikes++;
-				hero.energy = 1;
-			}
 			laughed |= boss.audio.isPlaying && boss.audio.clip.name == "risada";
 			if(!barShown && boss.energy < 6)
 			{
@@ -263,6 +263,8 @@ public class EnemyTests
 		Assert.Equal(EnemyActions.GO_OUT, boss.intention);
 		Assert.InRange(left, 2.01f, 2.35f);
 		Assert.True(strikes > 1);
+		Assert.True(hero.energy > 0);
+		Assert.Equal(GameStates.IN_GAME, engine.gameState);
 		Assert.True(laughed);
 		Assert.Equal(1, Count<LifePowerUp>());
 		Play.Wait(1.2f);

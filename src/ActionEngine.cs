@@ -118,6 +118,7 @@ public class ActionEngine : MonoBehaviour
 					
 				instance.gamePlayTrack.Fade(0f, 1);
 				instance.ambientSound.Fade(0f, 1);
+				if (instance.chefaoTrack.audio.isPlaying) instance.chefaoTrack.Fade(0f, 1);
 				
 				//toca trilha do game over
 				trilhas.clip = trilhaGameOver;

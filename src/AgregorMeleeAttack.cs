@@ -38,7 +38,8 @@ public class AgregorMeleeAttack : EnemyAttack
 		}
 		else
 		{
-			// Outside the band it walks at the hero on the flat plane.
+			// Outside the band it faces the hero on the flat plane and walks at him, or backs away when
+			// nearer than the band.
 			entity.animation.CrossFade(approachAnimation.name);
 			
 			Vector3 _dir = ActionEngine.instance.environment.heroPosition - entity.transform.position;
@@ -46,7 +47,7 @@ public class AgregorMeleeAttack : EnemyAttack
 			entity.transform.rotation = Quaternion.Lerp(entity.transform.rotation, 
 														Quaternion.LookRotation(_dir),
 														8f * Time.deltaTime);
-			entity.Move(entity.transform.forward);
+			entity.Move(entity.distanceToTarget < attackDistance * 0.9f ? -entity.transform.forward : entity.transform.forward);
 		}
 	}
 	#endregion

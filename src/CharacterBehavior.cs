@@ -131,9 +131,9 @@ public class CharacterBehavior : MonoBehaviour {
 			animationAccAcumulated += animationAcc;
 
 			if( ccBasePlayer != null ) {				
-				// A character controller moves at once using the offset as a velocity over this
-				// frame.
-				ccBasePlayer.Move(ccBasePlayer.transform.TransformDirection(animationAccAcumulated) / Time.deltaTime);
+				// A character controller moves at once using this frame's offset as a velocity over
+				// this frame.
+				ccBasePlayer.Move(ccBasePlayer.transform.TransformDirection(animationAcc) / Time.deltaTime);
 			}
 	}
 	

@@ -38,8 +38,12 @@ public class Chase : GoTo
 		{
 			path = entity.pathFinder.Find(entity.currentArea, ActionEngine.instance.environment.currentHeroArea);
 			
-			//path not found
-			if(path == null) return;
+			//path not found: searched once for this area, so the chase can still run out
+			if(path == null)
+			{
+				lastKnownPlayerArea = ActionEngine.instance.environment.currentHeroArea;
+				return;
+			}
 			
 			// The path is walked from the end towards index 0. Five areas start at index 3,
 			// skipping the last entry; a single area uses index 0.

@@ -57,18 +57,18 @@ public class HeroAttack : HeroBehavior
 		
 		hero.animation[animationClip.name].speed = animationSpeed;
 		referenceAnimation[animationClip.name].speed = animationSpeed;
-		
-		// The level-six combo stat is tied to this exact object name.
-		if(name == "StrongBlow4_lv_4")
-		{
-			hero.totalLevelSixCombo++;
-			AchievementManager.SendStat(StatsData.ON_LEVEL6_COMBO_END, hero.totalLevelSixCombo);
-		}
 	}
 
 	public override void OnEnable ()
 	{
 		base.OnEnable ();
+		
+		// The level-six combo stat is tied to this exact object name; each time it starts counts.
+		if(name == "StrongBlow4_lv_4")
+		{
+			hero.totalLevelSixCombo++;
+			AchievementManager.SendStat(StatsData.ON_LEVEL6_COMBO_END, hero.totalLevelSixCombo);
+		}
 		
 		// Rewinds so a repeat of the same attack replays from its start.
 		hero.animation[animationClip.name].time = 0;

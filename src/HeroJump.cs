@@ -24,6 +24,7 @@ public class HeroJump : HeroBehavior
 	{
 		base.OnEnable ();
 		hero.animation[animationClip.name].time = 0;
+		outOfTheGround = false;
 		hero.Jump();
 	}
 	

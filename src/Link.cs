@@ -122,7 +122,7 @@ public class SmoothFollower
     float num = Mathf.Min(1f, deltaTime / this.smoothingTime);
     // The goal leads the target by its estimated velocity times prediction.
     this.velocity = this.velocity * (1f - num) + (this.targetPosition + vector3 * this.prediction - this.position) * num;
-    this.position += this.velocity * Time.deltaTime;
+    this.position += this.velocity * deltaTime;
     return this.position;
   }
 
@@ -195,7 +195,7 @@ public class FollowCamera : FreeCamera, IAtractable
     if (!this.targetToFollow)
       this.targetToFollow = this.targetToLook;
     if (this.space == Space.Self)
-      this.realOffSet = this.targetToFollow.TransformDirection(this.offSet);
+      this.realOffSet = this.targetToFollow.TransformDirection(this.realOffSet);
     this.newPosition = this.targetToFollow.position + this.realOffSet;
     // Rotation influence is cleared after use, so each push affects a single frame.
     this.newRotation = Vector3.zero;

@@ -444,6 +444,7 @@ public class PainelCentral : GUIContainer
 		// Each time the panel opens, the list jumps to the player's current level.
 		_currentShowingLevel = _level;
 		_childMaskContainer.y = painelLevelsPosition[_currentShowingLevel];
+		_circleSlider.y = _buttonArrowUp.y+40-painelLevelsPosition[_currentShowingLevel]/1180f*160;
 
 		// Setting timeScale near zero rather than to 0 freezes play while keeping it usable as a
 		// divisor for the hold timer in the arrow handlers; a value of 0 would make those
@@ -467,7 +468,7 @@ public class PainelCentral : GUIContainer
 		ByteTween.Add<float>(_janelaDinamicaEsquerda,"x",-330f,0.3f*pausedDeltaTime,1.2f*pausedDeltaTime,LinearEase.Ease);
 		ByteTween.Add<float>(_janelaDinamicaDireita,"x",330f,0.3f*pausedDeltaTime,1.2f*pausedDeltaTime,LinearEase.Ease);
 		
-		_textPointsToNextLevel.text = string.Format("{0000:0}",pointsToNextLevel);
+		pointsToNextLevel = _pointsToNextLevel;
 		
 	}
 	

@@ -102,9 +102,8 @@ public class PathFinding {
 					continue;
 				}
 				
-				// The step cost added here is the distance from the neighbor to the goal, not the
-				// edge length to the neighbor.
-				float tempG = gScore[currentNode] + XMath.XZDistance(neighbor.center.position, p_end.center.position);
+				// The step cost added here is the edge length from the current area to the neighbor.
+				float tempG = gScore[currentNode] + XMath.XZDistance(currentNode.center.position, neighbor.center.position);
 				
 				bool shouldMark = false;
 				

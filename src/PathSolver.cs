@@ -100,9 +100,9 @@ public class PathSolver {
 				// straight ahead.
 				if ( Vector3.Dot (entityFoward, obstacleNormal) < 0 ) {
 					direction += Vector3.Reflect(testDirection, obstacleNormal) * 
-						Mathf.Abs(Mathf.Tan(Vector3.Angle(entityFoward, Vector3.Reflect(testDirection, obstacleNormal))));
+						Mathf.Abs(Mathf.Tan(Vector3.Angle(entityFoward, Vector3.Reflect(testDirection, obstacleNormal)) * Mathf.Deg2Rad));
 					Debug.DrawRay(hit.point, Vector3.Reflect(testDirection, obstacleNormal)* 
-						Mathf.Abs(Mathf.Tan(Vector3.Angle(entityFoward, Vector3.Reflect(testDirection, obstacleNormal)))), Color.red);
+						Mathf.Abs(Mathf.Tan(Vector3.Angle(entityFoward, Vector3.Reflect(testDirection, obstacleNormal)) * Mathf.Deg2Rad)), Color.red);
 				}
 				else { 
 					direction = entityFoward;
@@ -121,11 +121,11 @@ public class PathSolver {
 			// A side that was clear last frame is preferred; with both blocked before, the last
 			// escape side is kept.
 			if (oldRight == null ) {
-				direction = -p_entity.right;
-				lastScapeDirection = false;
-			} else if(oldLeft == null) {
 				direction = p_entity.right;
 				lastScapeDirection = true;
+			} else if(oldLeft == null) {
+				direction = -p_entity.right;
+				lastScapeDirection = false;
 			} else {
 				if (lastScapeDirection) {
 					direction = p_entity.right;

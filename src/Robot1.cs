@@ -17,7 +17,7 @@ public class Robot1 : BasicEnemy
 		ChangeIntention(EnemyActions.CHASE);
 	}
 	
-	public void FixedUpdate()
+	public override void Update()
 	{
 		
 		base.Update();

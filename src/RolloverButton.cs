@@ -172,7 +172,7 @@ public class RolloverButton : GUIContainer
     }
     
     /// <summary>
-    /// Width is read from the hit sprite, so a text-only button, where _button is null, cannot use
+    /// Width is read from the hit sprite, so a text-only button, where _button is null, cannot read
     /// this property.
     /// </summary>
     public override float width {
@@ -190,7 +190,9 @@ public class RolloverButton : GUIContainer
                 _activeSprite.width = value;
             }
             
-            _button.width = value;
+            if (_button != null) {
+                _button.width = value;
+            }
         }
     }
     

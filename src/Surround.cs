@@ -70,16 +70,17 @@ public class Surround : EnemyBehavior
 	{
 		base.Update();
 
-		// Leaving the band of 0.7 to 1.3 times distanceToKeep hands control back to chasing;
-		// AdjustDistance still runs this frame.
+		// Leaving the band of 0.7 to 1.3 times distanceToKeep hands control back to chasing.
 		if ( !entity.insideAttackArea ) {
 			entity.ChangeIntention(EnemyActions.CHASE);
+			return;
 		}
 
 		// Anything on obstacleLayer within 5 units ahead, cast from 0.3 above the feet, also sends
 		// the enemy back to chasing.
 		if ( Physics.Raycast(entity.transform.position + Vector3.up * 0.3f, entity.transform.forward, out hit, 5f, obstacleLayer ) ) {
 			entity.ChangeIntention(EnemyActions.CHASE);
+			return;
 		}
 		AdjustDistance();
 	}

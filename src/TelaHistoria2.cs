@@ -42,9 +42,16 @@ public class TelaHistoria2 : GUIContainer
     }
     
     /// <summary>
-    /// Draw is not overridden here, so the screen is not skipped at negative alpha.
+    /// Fading to -0.1 lets Draw skip the screen once the tween passes zero.
     /// </summary>
     public void Hide(float p_time) {
         ByteTween.Add(this,"alpha",-0.1f,p_time,0.0f,LinearEase.Ease);
+    }
+    
+    protected override void Draw() {
+        if (alpha < 0) {
+            return;   
+        }
+        base.Draw();
     }
 }

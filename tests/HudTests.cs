@@ -163,8 +163,8 @@ public class HudTests
 		Assert.True(Play.Drawn("lista_combos"));
 		Assert.False(Play.Drawn("instructions_img"));
 
-		// The slider knob marks the list's place: 112 at the top, down 160 px over the 1180 px list.
-		Assert.Equal(112, DrawnY("janela_dinamica_slider"), 1);
+		// The slider knob marks the list's place: 112 plus 160 px over the 1180 px list, the top at 20.
+		Assert.Equal(112 + 20 / 1180f * 160, DrawnY("janela_dinamica_slider"), 1);
 		Play.ClickDrawn("janela_dinamica_button_down_normal");
 		Play.Wait(0.5f);
 		Assert.Equal(112 + 166 / 1180f * 160, DrawnY("janela_dinamica_slider"), 1);

@@ -356,6 +356,38 @@ public class EnemyTests
 	}
 
 	[Fact]
+	public void AgregorMeleeAttackBacksIntoItsStrikeBandFromAHeroTooClose()
+	{
+		Play.Arena();
+		Agregor boss = Find<Agregor>();
+		Transform body = ((Component)boss).transform;
+		GameObject melee = ((EnemyAttack)boss.attacks[0]).hitBoxes[0].gameObject;
+		// Set-up: the boss 1.5 from the hero, nearer than his band of 1.8 to 2.2, free to move as his
+		// arrival leaves him, and told to attack.
+		body.position = Play.hero.transform.position + new Vector3(0, 0, 1.5f);
+		boss.isKinematic = false;
+		Runtime.Frame();
+		boss.ChangeIntention(EnemyActions.ATTACK);
+		Assert.True(Until(() => melee.active, 3));
+		Assert.InRange(boss.distanceToTarget, 1.8f, 2.2f);
+	}
+
+	[Fact]
+	public void ChaseOfAHeroWhereNoPathLeadsWalksOnAndRunsOut()
+	{
+		Play.InGame();
+		List<Robot1> robots = Play.Robots();
+		Assert.All(robots, r => Assert.Equal(EnemyActions.CHASE, r.intention));
+		List<Vector3> from = robots.ConvertAll(r => ((Component)r).transform.position);
+		// Set-up: the hero put on the floor's corner, outside every nav area (they end at 18).
+		Play.hero.transform.position = new Vector3(19, 0, -19);
+		Play.Wait(1);
+		Assert.Null(ActionEngine.instance.environment.currentHeroArea);
+		Assert.All(robots, r => Assert.True(Vector3.Distance(from[robots.IndexOf(r)], ((Component)r).transform.position) > 1));
+		Assert.True(Until(() => robots.TrueForAll(r => r.intention != EnemyActions.CHASE), 9));
+	}
+
+	[Fact]
 	public void BasicEnemyDamageOnceDeadIsIgnoredSoTheDeathIsReportedOnce()
 	{
 		Play.InGame();
@@ -463,6 +495,25 @@ public class EnemyTests
 		Assert.True(Vector3.Angle(new Vector3(-13, 0, 13) - origin, solver.Solve(walker, goal).direction) < 1);
 		goal = new Vector3(0, 0, 5);
 		Assert.True(Vector3.Angle(goal - origin, solver.Solve(walker, goal).direction) < 1);
+
+		// A wall without exits ahead of a walker facing +z, the goal behind it at the probes' height.
+		walker.position = Vector3.zero;
+		goal = new Vector3(0, 0.3f, 10);
+		GameObject wall = new GameObject("Wall");
+		wall.layer = Arena.OBSTACLE_LAYER;
+		BoxCollider box = wall.AddComponent<BoxCollider>();
+		// Only the right probe (1, 0, 1) meets it, on its face toward the walker: the goal direction
+		// bends by that probe's reflection, (1, 0, -1), weighted by tan 135 degrees, to straight right.
+		box.center = new Vector3(1.25f, 1, 1.5f);
+		box.size = new Vector3(3.5f, 2, 1);
+		Assert.True(Vector3.Angle(Vector3.right, solver.Solve(walker, goal).direction) < 1);
+		// Both probes blocked after a call with the left one blocked alone: it sidesteps right, to the
+		// side that was clear.
+		box.center = new Vector3(-1.25f, 1, 1.5f);
+		solver.Solve(walker, goal);
+		box.center = new Vector3(0, 1, 1.5f);
+		box.size = new Vector3(10, 2, 1);
+		Assert.True(Vector3.Angle(Vector3.right, solver.Solve(walker, goal).direction) < 1);
 	}
 	#endregion
 }

@@ -1,3 +1,4 @@
+using com.aquiris.math;
 using UnityEngine;
 using Xunit;
 
@@ -9,6 +10,8 @@ public class GameTests
 		Play.Arena();
 		Assert.Equal(GameStates.INTRO, ActionEngine.instance.gameState);
 		Assert.True(Play.Drawn("tInicial_background"));
+		// A button of text alone takes a width as the menus' sprite buttons do.
+		new RolloverButton("Play", GUIManager.GetFont("DieppeBold Oblique_20"), new XColor(255, 255, 255), new XColor(153, 167, 116)).width = 100;
 		Play.ClickDrawn("bt_play_normal");
 		Play.Wait(1.5f);
 		Assert.True(Play.Drawn("janela_instructions"));

@@ -142,6 +142,19 @@ public class HeroTests
 		Assert.Equal(1f, behind.energy);
 		Play.Do("press attack_1");
 		Assert.Equal("StrongBlow4_lv_4", hero.currentBehavior.name);
+		Assert.True(Play.Logged("page: AchievementUnityComm.doUnityStat(204, 1)"));
+
+		// The chain again to the strong blow counts a second level-six combo.
+		Play.Wait(1);
+		Play.Do("press attack_1");
+		Play.Wait(0.1f);
+		Play.Do("press attack_1");
+		Play.Wait(0.27f);
+		Play.Do("press attack_2");
+		Play.Wait(0.25f);
+		Play.Do("press attack_1");
+		Assert.Equal("StrongBlow4_lv_4", hero.currentBehavior.name);
+		Assert.True(Play.Logged("page: AchievementUnityComm.doUnityStat(204, 2)"));
 	}
 
 	[Fact]

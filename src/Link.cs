@@ -115,13 +115,13 @@ public class SmoothFollower
   public Vector3 Update(Vector3 targetPositionNew, float deltaTime)
   {
     // The target's velocity is estimated from how far it moved this step.
-    Vector3 vector3 = (targetPositionNew - this.targetPosition) / deltaTime;
+    Vector3 targetVelocity = (targetPositionNew - this.targetPosition) / deltaTime;
     this.targetPosition = targetPositionNew;
     // Clamped to 1 so a long frame snaps the velocity to the goal instead of overshooting. With
     // smoothingTime 0.5 and deltaTime 0.1 it is 0.2, so 80% of the old velocity is kept.
-    float num = Mathf.Min(1f, deltaTime / this.smoothingTime);
+    float blend = Mathf.Min(1f, deltaTime / this.smoothingTime);
     // The goal leads the target by its estimated velocity times prediction.
-    this.velocity = this.velocity * (1f - num) + (this.targetPosition + vector3 * this.prediction - this.position) * num;
+    this.velocity = this.velocity * (1f - blend) + (this.targetPosition + targetVelocity * this.prediction - this.position) * blend;
     this.position += this.velocity * deltaTime;
     return this.position;
   }

@@ -24,14 +24,14 @@ public class HitsMenu : MonoBehaviour {
 			
 			// Digit split: for 347, unidade 7, dezena 4, centena 3. Only three digits show, so
 			// 1347 still reads as 347.
-			int unidade = value-(int)((int)value/10)*10;
-			int dezena = ((int)value-((int)value/100)*100 - (int)value%10)/10;
-			int centena = ((int)value - ((int)value/1000)*1000 - ((int)value%100))/100;
+			int unidade = value-(value/10)*10;
+			int dezena = (value-(value/100)*100 - value%10)/10;
+			int centena = (value - (value/1000)*1000 - (value%100))/100;
 			
 			// Each digit is shown by a _Ratio of digit*0.1, so 7 gives 0.7.
-			_centenaPoints.renderer.material.SetFloat("_Ratio",(float)centena*0.1f);
-			_dezenaPoints.renderer.material.SetFloat("_Ratio",(float)dezena*0.1f);
-			_unidadePoints.renderer.material.SetFloat("_Ratio",(float)unidade*0.1f);
+			_centenaPoints.renderer.material.SetFloat("_Ratio",centena*0.1f);
+			_dezenaPoints.renderer.material.SetFloat("_Ratio",dezena*0.1f);
+			_unidadePoints.renderer.material.SetFloat("_Ratio",unidade*0.1f);
 			
 			_points = value;
 		}

@@ -18,19 +18,19 @@ public class PointsMenu : MonoBehaviour {
 			// Clamped to 0..99999 so all five digits fit; 123456 shows 99999.
 			_points = Mathf.Clamp(value,0,99999);
 			
-			// For 12345: unidade 5, dezena 4, centena 3, runidade 2, rdezena 1, shown left to
+			// For 12345: unidade 5, dezena 4, centena 3, milhar 2, dezenaMilhar 1, shown left to
 			// right as 1 2 3 4 5.
-			int unidade = _points-(int)((int)_points/10)*10;
-			int dezena = (_points-((int)_points/100)*100 - (int)_points%10)/10;
-			int centena = (_points - ((int)_points/1000)*1000 - ((int)_points%100))/100;
-			int runidade = (_points - ((int)_points/10000)*10000 - ((int)_points%1000))/1000;
-			int rdezena = (_points - ((int)_points/100000)*100000 - ((int)_points%10000))/10000;
+			int unidade = _points-(_points/10)*10;
+			int dezena = (_points-(_points/100)*100 - _points%10)/10;
+			int centena = (_points - (_points/1000)*1000 - (_points%100))/100;
+			int milhar = (_points - (_points/10000)*10000 - (_points%1000))/1000;
+			int dezenaMilhar = (_points - (_points/100000)*100000 - (_points%10000))/10000;
 			
-			_firtsPoints.renderer.material.SetFloat("_Ratio",(float)rdezena*0.1f);
-			_secPoints.renderer.material.SetFloat("_Ratio",(float)(int)runidade*0.1f);
-			_thirdPoints.renderer.material.SetFloat("_Ratio",(float)centena*0.1f);
-			_fortPoints.renderer.material.SetFloat("_Ratio",(float)dezena*0.1f);
-			_fifthPoints.renderer.material.SetFloat("_Ratio",(float)unidade*0.1f);
+			_firtsPoints.renderer.material.SetFloat("_Ratio",dezenaMilhar*0.1f);
+			_secPoints.renderer.material.SetFloat("_Ratio",milhar*0.1f);
+			_thirdPoints.renderer.material.SetFloat("_Ratio",centena*0.1f);
+			_fortPoints.renderer.material.SetFloat("_Ratio",dezena*0.1f);
+			_fifthPoints.renderer.material.SetFloat("_Ratio",unidade*0.1f);
 		}
 	}
 	

@@ -68,8 +68,7 @@ public class BasePlayer : MonoBehaviour
 		}
 		set
 		{
-			Vector3 v = new Vector3(value.x, velocity.y, value.z);
-			velocity = v;
+			velocity = new Vector3(value.x, velocity.y, value.z);
 		}
 	}
 	

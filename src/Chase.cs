@@ -111,7 +111,7 @@ public class Chase : GoTo
 		{
 			// It circles only if nothing on the obstacle layer is within 5 units ahead at 0.3
 			// height.
-			if(!Physics.Raycast(entity.transform.position + Vector3.up * 0.3f, entity.transform.forward, 5f, (int)pathSolver.obstacleLayer))
+			if(!Physics.Raycast(entity.transform.position + Vector3.up * 0.3f, entity.transform.forward, 5f, pathSolver.obstacleLayer))
 			{
 				entity.ChangeIntention(EnemyActions.SURROUND);
 			}

@@ -64,8 +64,6 @@ public class EnemyAttack : EnemyBehavior
 		}
 		
 		entity.animation.CrossFade(animationClip.name);
-		Vector3 _dir = ActionEngine.instance.environment.heroPosition - entity.transform.position;
-		_dir.y = 0;
 		// At 99% of the clip it starts circling and sets the entity's cooldown.
 		if(entity.animation[animationClip.name].normalizedTime > 0.99f)
 		{

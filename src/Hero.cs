@@ -117,8 +117,7 @@ public partial class Hero : CCBasePlayer
 
 		for(int i = 0; i < behaviorTransform.childCount; i++)
 		{
-			Transform t = behaviorTransform.GetChild(i);
-			behaviors[i] = t.GetComponent<HeroBehavior>();
+			behaviors[i] = behaviorTransform.GetChild(i).GetComponent<HeroBehavior>();
 		}
 		
 		_behaviors = new Dictionary<HeroAction, HeroBehavior>(behaviors.Length);
@@ -242,7 +241,7 @@ public partial class Hero : CCBasePlayer
 			ChangeAction(HeroAction.ATTACK);
 			
 			currentBehavior.enabled = false;
-			currentBehavior = _attacks[Buttons.ATTACK_1].attack as HeroBehavior;
+			currentBehavior = _attacks[Buttons.ATTACK_1].attack;
 			currentBehavior.enabled = true;
 		}
 		else if(Input.GetButtonDown("attack_2"))
@@ -250,7 +249,7 @@ public partial class Hero : CCBasePlayer
 			ChangeAction(HeroAction.ATTACK);
 			
 			currentBehavior.enabled = false;
-			currentBehavior = _attacks[Buttons.ATTACK_2].attack as HeroBehavior;
+			currentBehavior = _attacks[Buttons.ATTACK_2].attack;
 			currentBehavior.enabled = true;
 		}
 		else if (Input.GetButtonDown("fire_attack"))
@@ -258,7 +257,7 @@ public partial class Hero : CCBasePlayer
 			ChangeAction(HeroAction.ATTACK);
 			
 			currentBehavior.enabled = false;
-			currentBehavior = _attacks[Buttons.FIRE_ATTACK].attack as HeroBehavior;
+			currentBehavior = _attacks[Buttons.FIRE_ATTACK].attack;
 			currentBehavior.enabled = true;
 		}
 	}
@@ -277,7 +276,7 @@ public partial class Hero : CCBasePlayer
 				ChangeAction(HeroAction.ATTACK);
 			
 				currentBehavior.enabled = false;
-				currentBehavior = _specialAttacks[Buttons.ATTACK_1].attack as HeroBehavior;
+				currentBehavior = _specialAttacks[Buttons.ATTACK_1].attack;
 				currentBehavior.enabled = true;
 				specialDelay = 0;
 				specialBar = 0;
@@ -291,7 +290,7 @@ public partial class Hero : CCBasePlayer
 				ChangeAction(HeroAction.ATTACK);
 			
 				currentBehavior.enabled = false;
-				currentBehavior = _specialAttacks[Buttons.ATTACK_2].attack as HeroBehavior;
+				currentBehavior = _specialAttacks[Buttons.ATTACK_2].attack;
 				currentBehavior.enabled = true;
 				specialDelay = 0;
 				specialBar = 0;
@@ -305,7 +304,7 @@ public partial class Hero : CCBasePlayer
 				ChangeAction(HeroAction.ATTACK);
 			
 				currentBehavior.enabled = false;
-				currentBehavior = _specialAttacks[Buttons.FIRE_ATTACK].attack as HeroBehavior;
+				currentBehavior = _specialAttacks[Buttons.FIRE_ATTACK].attack;
 				currentBehavior.enabled = true;
 				specialDelay = 0;
 				specialBar = 0;

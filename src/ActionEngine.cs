@@ -128,7 +128,7 @@ public class ActionEngine : MonoBehaviour
 				
 				GUIManager.gameOver.score = instance.scoreManager.score;
 				GUIManager.gameOver.Show();
-				GUIManager.gameOver.AddListener(TelaGameOver.MENU,delegate(GUIBaseEvent evt4){
+				GUIManager.gameOver.AddListener(TelaGameOver.MENU,delegate(GUIBaseEvent evt){
 						GUIManager.gameOver.RemoveAllListeners(TelaGameOver.MENU);
 						GUIManager.gameOver.RemoveAllListeners(TelaGameOver.RETRY);
                     	GUIManager.gameOver.HideNow();
@@ -141,7 +141,7 @@ public class ActionEngine : MonoBehaviour
                     	Application.LoadLevel(0);
                 });
 				
-				GUIManager.gameOver.AddListener(TelaGameOver.RETRY,delegate(GUIBaseEvent evt5){
+				GUIManager.gameOver.AddListener(TelaGameOver.RETRY,delegate(GUIBaseEvent evt){
 						GUIManager.gameOver.RemoveAllListeners(TelaGameOver.MENU);
 						GUIManager.gameOver.RemoveAllListeners(TelaGameOver.RETRY);
                     	GUIManager.gameOver.HideNow();

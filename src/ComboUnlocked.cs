@@ -20,8 +20,8 @@ public class ComboUnlocked : GUIContainer {
 		
 		for(int i = 0; i < _levels.Length; i++)
 		{
-			int p = i + 1;
-			string texName = "combo" + (p >= 10 ? "" : "0") + p;
+			int levelNumber = i + 1;
+			string texName = "combo" + (levelNumber >= 10 ? "" : "0") + levelNumber;
 			_levels[i] = GUIManager.GetTexture(texName);
 		}
 		

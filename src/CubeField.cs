@@ -58,11 +58,11 @@ public class CubeField : ForceField
 
 	public bool Inside(Vector3 p_position)
 	{
-		Vector3 position = transform.InverseTransformPoint(p_position);
+		Vector3 localPosition = transform.InverseTransformPoint(p_position);
 		
-		float abs_x = Mathf.Abs(position.x);
-		float abs_y = Mathf.Abs(position.y);
-		float abs_z = Mathf.Abs(position.z);
+		float abs_x = Mathf.Abs(localPosition.x);
+		float abs_y = Mathf.Abs(localPosition.y);
+		float abs_z = Mathf.Abs(localPosition.z);
 		
 		return (abs_x <= dimensions.x * 0.5f && abs_y <= dimensions.y * 0.5f && abs_z <= dimensions.z * 0.5f);
 	}

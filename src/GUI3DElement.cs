@@ -38,9 +38,9 @@ public abstract partial class GUI3DElement : MonoBehaviour {
 	
 	public float alpha{
 		set{
-			Color temp = renderer.material.color;
+			Color color = renderer.material.color;
 			// The alpha is written into the material colour while RGB is kept.
-			renderer.material.color = new Color(temp.r, temp.g, temp.b, value);
+			renderer.material.color = new Color(color.r, color.g, color.b, value);
 		}
 		get{return renderer.material.color.a;}
 	}

@@ -31,14 +31,14 @@ public class Level : MonoBehaviour{
 			// that type is alive.
 			if (LevelManager.instance.currentEnemies[enemiesToSpawn[i].type] < enemiesToSpawn[i].number || LevelManager.instance.currentEnemies[enemiesToSpawn[i].type] == 0)
 			{
-				int totalPoints = LevelManager.instance.spawnPoints.Length;
+				int spawnPointCount = LevelManager.instance.spawnPoints.Length;
 				// Picks a random point each frame; if it is busy, this type simply waits for a
 				// later frame rather than trying another point.
-				int number = UnityEngine.Random.Range(0, totalPoints);
+				int spawnIndex = UnityEngine.Random.Range(0, spawnPointCount);
 				
-				if (!LevelManager.instance.spawnPoints[number].spawning)
+				if (!LevelManager.instance.spawnPoints[spawnIndex].spawning)
 				{
-					LevelManager.instance.spawnPoints[number].Spawn(enemiesToSpawn[i].type);
+					LevelManager.instance.spawnPoints[spawnIndex].Spawn(enemiesToSpawn[i].type);
 					
 					LevelManager.instance.currentEnemies[enemiesToSpawn[i].type]++;
 				}

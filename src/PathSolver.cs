@@ -26,7 +26,7 @@ public class PathSolver {
 	/** Indicates for the left side, if there is some obstacle is blocking the way or not */
 	private Transform oldLeft;
 
-	private bool lastScapeDirection;
+	private bool lastEscapeRight;
 
 	/**
 	 * Calculates a new direction to turn to if an obstacle was found.
@@ -122,12 +122,12 @@ public class PathSolver {
 			// escape side is kept.
 			if (oldRight == null ) {
 				direction = p_entity.right;
-				lastScapeDirection = true;
+				lastEscapeRight = true;
 			} else if(oldLeft == null) {
 				direction = -p_entity.right;
-				lastScapeDirection = false;
+				lastEscapeRight = false;
 			} else {
-				if (lastScapeDirection) {
+				if (lastEscapeRight) {
 					direction = p_entity.right;
 				}
 				else {

@@ -26,12 +26,12 @@ public class ProjectileAttack : EnemyAttack
 		if(currentFrame >= grenade.frame && !grenade.launched)
 		{
 			grenade.launched = true;
-			GameObject _grenade = Instantiate(grenade.projectile, grenade.startPoint.position, Quaternion.identity) as GameObject;
-			Grenade _grenadeProjectile = _grenade.GetComponent<Grenade>();
+			GameObject grenadeObject = Instantiate(grenade.projectile, grenade.startPoint.position, Quaternion.identity) as GameObject;
+			Grenade grenadeProjectile = grenadeObject.GetComponent<Grenade>();
 			// Damage and hit effect come from this attack's power and hitEffect.
-			_grenadeProjectile.hitBox.currentAttack = this;
+			grenadeProjectile.hitBox.currentAttack = this;
 			// Aimed at the hero's position at the moment of release.
-			_grenadeProjectile.Shoot(ActionEngine.instance.environment.heroPosition, _grenadeProjectile.travelTime, 0, 0);
+			grenadeProjectile.Shoot(ActionEngine.instance.environment.heroPosition, grenadeProjectile.travelTime, 0, 0);
 		}
 	}
 	#endregion	

@@ -30,9 +30,9 @@ public class ScoreManager
     /// Increases the score.
     /// </summary>
     /// <returns>The score.</returns>
-    /// <param name="p_factor">P_factor.</param>
-    public int IncreaseScore(int p_factor){
+    /// <param name="p_amount">Points to add.</param>
+    public int IncreaseScore(int p_amount){
         //logic of score
-        return (score += p_factor);
+        return (score += p_amount);
     }
 }

@@ -40,7 +40,7 @@ public class EnemyHitBox : MonoBehaviour
 	 */
 	private void OnTriggerEnter(Collider other)
 	{
-		if(other.tag == "Player") {
+		if(other.tag == TagList.PLAYER) {
 			// The same collider is hit at most once per activation.
 			if ( currentCollider == other ) {
 				return;

@@ -61,7 +61,7 @@ public class HeroFireAttack : HeroAttack
 						
 						for(int j = 0; j < c.Length; j++)
 						{
-							if(c[j].tag == "Enemy")
+							if(c[j].tag == TagList.ENEMY)
 							{
 								if(Vector3.Angle(c[j].transform.position - hero.transform.position, hero.transform.forward) < 45)
 								{

@@ -26,7 +26,7 @@ public class HeroHitBox : MonoBehaviour
 	
 	void OnTriggerEnter(Collider other)
 	{
-		if(other.tag == "Enemy")
+		if(other.tag == TagList.ENEMY)
 		{
 			if(currentAttack != null)
 			{
@@ -55,7 +55,7 @@ public class HeroHitBox : MonoBehaviour
 				}
 			}
 		}
-		else if(other.tag != "Player" && destructable)
+		else if(other.tag != TagList.PLAYER && destructable)
 		{
 			if(destructionEffect != null) 
 					Instantiate(destructionEffect, transform.position, Quaternion.identity);

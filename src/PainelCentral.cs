@@ -132,8 +132,8 @@ public class PainelCentral : GUIContainer
 		_maskContainer = new GUIContainer();
 		_mask = new GUIContainer();
 		_childMaskContainer = new GUIContainer();
-		// Matches the first entry of painelLevelsPosition, the scroll offset for level 0.
-		_childMaskContainer.y = -20f;
+		// Starts at the scroll offset for level 0.
+		_childMaskContainer.y = painelLevelsPosition[0];
 		
 		_spriteCombos = new GUIBitmap( GUIManager.GetTexture("lista_combos") );
 		_spriteCombos.mouseEnabled = false;
@@ -454,19 +454,19 @@ public class PainelCentral : GUIContainer
 		// Tween durations and delays here are multiplied by this scale so they play in real
 		// seconds while the game is frozen: 0.7 * 0.0001 scaled seconds takes about 0.7 real
 		// seconds.
-		float pausedDeltaTime = Time.timeScale;
+		float pausedTimeScale = Time.timeScale;
 		
-		ByteTween.Add<float>(_spriteBlack,"alpha",0.8f,0.7f*pausedDeltaTime,0f,LinearEase.Ease);
+		ByteTween.Add<float>(_spriteBlack,"alpha",0.8f,0.7f*pausedTimeScale,0f,LinearEase.Ease);
 		
-		ByteTween.Add<float>(this,"alpha",1f,.1f*pausedDeltaTime,0.6f*pausedDeltaTime,LinearEase.Ease);
-		ByteTween.Add<float>(_esferaCentral,"rotation",126,0.1f*pausedDeltaTime,0.75f*pausedDeltaTime,LinearEase.Ease);
-		ByteTween.Add<float>(_esferaCentraGlow,"rotation",126,0.1f*pausedDeltaTime,0.75f*pausedDeltaTime,LinearEase.Ease);
+		ByteTween.Add<float>(this,"alpha",1f,.1f*pausedTimeScale,0.6f*pausedTimeScale,LinearEase.Ease);
+		ByteTween.Add<float>(_esferaCentral,"rotation",126,0.1f*pausedTimeScale,0.75f*pausedTimeScale,LinearEase.Ease);
+		ByteTween.Add<float>(_esferaCentraGlow,"rotation",126,0.1f*pausedTimeScale,0.75f*pausedTimeScale,LinearEase.Ease);
 		
-		Timer.TimedAttrib(1.6f*pausedDeltaTime, _esferaCentraGlow, "alpha", 1);
+		Timer.TimedAttrib(1.6f*pausedTimeScale, _esferaCentraGlow, "alpha", 1);
 		
 		// The two halves of the window slide apart after 1.2 seconds, once the sphere has turned.
-		ByteTween.Add<float>(_janelaDinamicaEsquerda,"x",-330f,0.3f*pausedDeltaTime,1.2f*pausedDeltaTime,LinearEase.Ease);
-		ByteTween.Add<float>(_janelaDinamicaDireita,"x",330f,0.3f*pausedDeltaTime,1.2f*pausedDeltaTime,LinearEase.Ease);
+		ByteTween.Add<float>(_janelaDinamicaEsquerda,"x",-330f,0.3f*pausedTimeScale,1.2f*pausedTimeScale,LinearEase.Ease);
+		ByteTween.Add<float>(_janelaDinamicaDireita,"x",330f,0.3f*pausedTimeScale,1.2f*pausedTimeScale,LinearEase.Ease);
 		
 		pointsToNextLevel = _pointsToNextLevel;
 		
@@ -477,24 +477,24 @@ public class PainelCentral : GUIContainer
 		
 		// Captured at the start, so Hide assumes Show already set the paused scale; if called at
 		// timeScale 1 every duration below is in ordinary seconds.
-		float pausedDeltaTime = Time.timeScale;
+		float pausedTimeScale = Time.timeScale;
 		
 		ByteTween.Finish(_janelaDinamicaEsquerda,"x");
 		ByteTween.Finish(_janelaDinamicaDireita,"x");
 		
 		// Before this, running opening slides are finished so the halves close from their fully
 		// open place.
-		ByteTween.Add<float>(_janelaDinamicaEsquerda,"x",0f,0.2f*pausedDeltaTime,0f*pausedDeltaTime,LinearEase.Ease);
-		ByteTween.Add<float>(_janelaDinamicaDireita,"x",0f,0.2f*pausedDeltaTime,0f*pausedDeltaTime,LinearEase.Ease);
+		ByteTween.Add<float>(_janelaDinamicaEsquerda,"x",0f,0.2f*pausedTimeScale,0f*pausedTimeScale,LinearEase.Ease);
+		ByteTween.Add<float>(_janelaDinamicaDireita,"x",0f,0.2f*pausedTimeScale,0f*pausedTimeScale,LinearEase.Ease);
 		
-		ByteTween.Add<float>(_esferaCentral,"rotation",36,0.1f*pausedDeltaTime,0.5f*pausedDeltaTime,LinearEase.Ease);
-		ByteTween.Add<float>(_esferaCentraGlow,"rotation",36,0.1f*pausedDeltaTime,0.5f*pausedDeltaTime,LinearEase.Ease);
+		ByteTween.Add<float>(_esferaCentral,"rotation",36,0.1f*pausedTimeScale,0.5f*pausedTimeScale,LinearEase.Ease);
+		ByteTween.Add<float>(_esferaCentraGlow,"rotation",36,0.1f*pausedTimeScale,0.5f*pausedTimeScale,LinearEase.Ease);
 		
-		Timer.TimedAttrib(0.8f*pausedDeltaTime, _esferaCentraGlow, "alpha", -0.1f);
+		Timer.TimedAttrib(0.8f*pausedTimeScale, _esferaCentraGlow, "alpha", -0.1f);
 		
 		// Play resumes only after the closing animation; the panel is hidden by the negative
 		// alpha, which Draw treats as fully skipped.
-		Timer.TimedFunction(1.3f*pausedDeltaTime, delegate() 
+		Timer.TimedFunction(1.3f*pausedTimeScale, delegate() 
 		{ 
 			Time.timeScale = 1;
 			
@@ -502,7 +502,7 @@ public class PainelCentral : GUIContainer
 		});
 		
 		
-		ByteTween.Add<float>(this,"alpha",0f,.1f*pausedDeltaTime,0.9f*pausedDeltaTime,LinearEase.Ease);
+		ByteTween.Add<float>(this,"alpha",0f,.1f*pausedTimeScale,0.9f*pausedTimeScale,LinearEase.Ease);
 	}
 	
 	protected override void Draw()

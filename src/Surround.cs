@@ -99,12 +99,12 @@ public class Surround : EnemyBehavior
 			// between them are seen.
 			if ( Physics.Raycast(ray, out hit, (ActionEngine.instance.environment.heroPosition - entity.transform.position).magnitude) ) {
 				// Another enemy in the way makes this one sidestep instead of pushing through.
-				if (hit.collider.tag == "Enemy") {
+				if (hit.collider.tag == TagList.ENEMY) {
 					ray = new Ray (entity.transform.position + Vector3.up, entity.transform.right);
 					// An enemy within 2 units on the right forces a step left, which is remembered
 					// so the next frames keep going left.
 					if ( Physics.Raycast(ray, out hit, 2f) ) {
-						if (hit.collider.tag == "Enemy") {
+						if (hit.collider.tag == TagList.ENEMY) {
 							WalkLeft();
 							walkingLeft = true;
 							return;

@@ -47,9 +47,9 @@ public class EnemyTests
 	}
 	#endregion
 
-	#region Jobs
+	#region Through the arena
 	[Fact]
-	public void Job08_LevelSpawnsItsTypesAtFreePointsAndTheNextStartsOnKills()
+	public void LevelSpawnsItsTypesAtFreePointsAndTheNextStartsOnKills()
 	{
 		Play.InGame();
 		LevelManager manager = LevelManager.instance;
@@ -87,7 +87,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void Job09_RobotsChaseAcrossTheNavAreasWanderSurroundAndStrike()
+	public void RobotsChaseAcrossTheNavAreasWanderSurroundAndStrike()
 	{
 		Play.InGame();
 		Hero hero = Play.hero;
@@ -128,7 +128,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void Job10_AHitPushesBackAndTheKillFallsIntoARagdollScoredAndFillingTheBar()
+	public void AHitPushesBackAndTheKillFallsIntoARagdollScoredAndFillingTheBar()
 	{
 		Play.InGame();
 		Hero hero = Play.hero;
@@ -159,7 +159,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void Job11_EnemyHitsLowerTheHeroOnTheHudUntilTheGameOverScreenShowsTheScore()
+	public void EnemyHitsLowerTheHeroOnTheHudUntilTheGameOverScreenShowsTheScore()
 	{
 		Play.InGame();
 		Hero hero = Play.hero;
@@ -186,7 +186,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void Job12_TryAgainReloadsTheArenaStraightIntoTheGame()
+	public void TryAgainReloadsTheArenaStraightIntoTheGame()
 	{
 		Play.InGame();
 		Hero before = Play.hero;
@@ -210,7 +210,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void Job15_AgreggorDropsInAtThirtyFiveKillsFightsAndLeavesAtEnergyTwo()
+	public void AgreggorDropsInAtThirtyFiveKillsFightsAndLeavesAtEnergyTwo()
 	{
 		Play.InGame();
 		ActionEngine engine = ActionEngine.instance;
@@ -277,7 +277,7 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void Job16_TouchingALifePowerUpRestoresTheHero()
+	public void TouchingALifePowerUpRestoresTheHero()
 	{
 		Play.InGame();
 		Hero hero = Play.hero;

@@ -5,7 +5,7 @@ using Xunit;
 public class GameTests
 {
 	[Fact]
-	public void Job01_TitleFlowStartsTheGame()
+	public void TitleFlowStartsTheGame()
 	{
 		Play.Arena();
 		Assert.Equal(GameStates.INTRO, ActionEngine.instance.gameState);

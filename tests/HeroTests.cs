@@ -39,7 +39,7 @@ public class HeroTests
 	}
 
 	[Fact]
-	public void Job02_AxesRunTheHeroRelativeToTheCameraThatFollowsOnlyInGame()
+	public void AxesRunTheHeroRelativeToTheCameraThatFollowsOnlyInGame()
 	{
 		Play.Arena();
 		Transform camera = ActionEngine.instance.gamePlayCamera.transform;
@@ -78,7 +78,7 @@ public class HeroTests
 	}
 
 	[Fact]
-	public void Job03_JumpLiftsTheHeroThroughTheAirToALanding()
+	public void JumpLiftsTheHeroThroughTheAirToALanding()
 	{
 		Hero hero = InGameUnhurt();
 		Play.Do("press jump");
@@ -99,7 +99,7 @@ public class HeroTests
 	}
 
 	[Fact]
-	public void Job04_AttacksChainAndHitEachRobotOnceInTheHitWindow()
+	public void AttacksChainAndHitEachRobotOnceInTheHitWindow()
 	{
 		Hero hero = InGameUnhurt();
 		FollowCamera camera = ActionEngine.instance.gamePlayCamera;
@@ -158,7 +158,7 @@ public class HeroTests
 	}
 
 	[Fact]
-	public void Job05_FireBallAimsAtTheRobotInFrontDamagesItAndIsCounted()
+	public void FireBallAimsAtTheRobotInFrontDamagesItAndIsCounted()
 	{
 		Hero hero = InGameUnhurt();
 		Play.Wait(0.5f);
@@ -179,7 +179,7 @@ public class HeroTests
 	}
 
 	[Fact]
-	public void Job06_HeldButtonFiresItsSpecialAttackOnAFullBar()
+	public void HeldButtonFiresItsSpecialAttackOnAFullBar()
 	{
 		Hero hero = InGameUnhurt();
 		Play.Wait(1);
@@ -199,7 +199,7 @@ public class HeroTests
 	}
 
 	[Fact]
-	public void Job07_DoubleTapDodgesThatWayAsTheCameraSeesIt()
+	public void DoubleTapDodgesThatWayAsTheCameraSeesIt()
 	{
 		Hero hero = InGameUnhurt();
 		CameraOnTheLeft();

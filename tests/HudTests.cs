@@ -54,7 +54,7 @@ public class HudTests
 	}
 
 	[Fact]
-	public void Job13_ScoreDigitsComboCounterFromTwoHitsAndComboEndASecondAfterTheLastHit()
+	public void ScoreDigitsComboCounterFromTwoHitsAndComboEndASecondAfterTheLastHit()
 	{
 		Play.InGame();
 		ActionEngine engine = ActionEngine.instance;
@@ -110,7 +110,7 @@ public class HudTests
 	}
 
 	[Fact]
-	public void Job14_LevelUpShowsDigitBannerHighlightNextPointsAndOpensTheStrongBlow()
+	public void LevelUpShowsDigitBannerHighlightNextPointsAndOpensTheStrongBlow()
 	{
 		Play.InGame();
 		AvatarMenu avatar = ActionEngine.instance.avatarMenu;
@@ -146,7 +146,7 @@ public class HudTests
 	}
 
 	[Fact]
-	public void Job17_HelpButtonPausesAndOpensThePanelArrowsScrollTabsSwitchCloseResumes()
+	public void HelpButtonPausesAndOpensThePanelArrowsScrollTabsSwitchCloseResumes()
 	{
 		Play.InGame();
 		Play.Do("click 760 30");
@@ -187,7 +187,7 @@ public class HudTests
 	}
 
 	[Fact]
-	public void Job18_SoundButtonTogglesAllSoundOnlyInGame()
+	public void SoundButtonTogglesAllSoundOnlyInGame()
 	{
 		Play.Arena();
 		Play.Do("click 800 30");
@@ -201,7 +201,7 @@ public class HudTests
 	}
 
 	[Fact]
-	public void Job19_StatsOfAShortGameReachThePage()
+	public void StatsOfAShortGameReachThePage()
 	{
 		Play.InGame();
 		for(int swing = 0; swing < 20 && Play.hero.level == 0; swing++)
@@ -225,7 +225,7 @@ public class HudTests
 	}
 
 	[Fact]
-	public void Job20_AmbientExplosionsEveryEightyToHundredTwentyPercentOfTenSecondsWithAShake()
+	public void AmbientExplosionsEveryEightyToHundredTwentyPercentOfTenSecondsWithAShake()
 	{
 		Play.InGame();
 		float start = Time.time;
@@ -252,7 +252,7 @@ public class HudTests
 	}
 
 	[Fact]
-	public void Job21_ExitAndFullScreenClicksAreLogged()
+	public void ExitAndFullScreenClicksAreLogged()
 	{
 		Play.Arena();
 		Play.Do("click 880 30");

@@ -49,7 +49,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job22_CubeFieldPushesAndTurnsTheFollowCameraOnlyWhileInside()
+	public void CubeFieldPushesAndTurnsTheFollowCameraOnlyWhileInside()
 	{
 		FollowCamera camera = null;
 		GameObject fieldObject = null;
@@ -99,7 +99,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job23_PathPlayerMovesBothWaysAlongItsNodes()
+	public void PathPlayerMovesBothWaysAlongItsNodes()
 	{
 		PathPlayer linear = null, curve = null;
 		Level(delegate
@@ -131,7 +131,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job24_FollowerFollowsTheChosenAxesWithOffsetsInsideItsClamps()
+	public void FollowerFollowsTheChosenAxesWithOffsetsInsideItsClamps()
 	{
 		Transform target = null;
 		Follower follower = null;
@@ -157,7 +157,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job25_BillboardFacesTheCameraBlobShadowLiesOnTheGroundAutoDestroyRemoves()
+	public void BillboardFacesTheCameraBlobShadowLiesOnTheGroundAutoDestroyRemoves()
 	{
 		Transform billboard = null, blob = null;
 		GameObject effect = null;
@@ -189,7 +189,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job26_GUI3DTextShowsItsInitialTextThenWhatIsSet()
+	public void GUI3DTextShowsItsInitialTextThenWhatIsSet()
 	{
 		GUI3DText text = null;
 		Level(delegate
@@ -242,7 +242,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job27_SmoothFollowerLeadsByPredictionAndTheTrailFades()
+	public void SmoothFollowerLeadsByPredictionAndTheTrailFades()
 	{
 		Level(delegate { });
 		SmoothFollower plain = new SmoothFollower(0.3f, 0), predicted = new SmoothFollower(0.3f, 1);
@@ -276,7 +276,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job28_FrameworkManagerStepsTimersAndTweensAndDisplaysTheStage()
+	public void FrameworkManagerStepsTimersAndTweensAndDisplaysTheStage()
 	{
 		GUIManager.ClearStage();
 		ByteTween.CancelAll();
@@ -304,7 +304,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job29_CharacterShadowHelperForwardsItsCameraEventsToTheShadowAbove()
+	public void CharacterShadowHelperForwardsItsCameraEventsToTheShadowAbove()
 	{
 		CharacterShadow shadow = null;
 		Camera eye = null;
@@ -326,7 +326,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job30_EventDispatcherGivesEveryListenerEachEventWithItsArguments()
+	public void EventDispatcherGivesEveryListenerEachEventWithItsArguments()
 	{
 		EventDispatcher<string> dispatcher = new EventDispatcher<string>();
 		List<string> got = new List<string>();
@@ -339,7 +339,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job31_TelaHistoria2ContinueDispatchesCloseHistory()
+	public void TelaHistoria2ContinueDispatchesCloseHistory()
 	{
 		Play.Arena();
 		TelaHistoria2 story = new TelaHistoria2();

@@ -12,7 +12,7 @@ public class Agregor : BasicEnemy
 	/// <summary>
 	/// Counts up from Start, so hit reactions are ignored for the first 7 s.
 	/// </summary>
-	private float hitDelay = 0f;
+	private float hitTimer = 0f;
 	private bool laugh = false;
 	private float laughTimer = 0f;
 	private float laughDelay = 0f;
@@ -35,7 +35,7 @@ public class Agregor : BasicEnemy
 			ChangeIntention(EnemyActions.GO_OUT);
 			AchievementManager.SendStat(StatsData.ON_AGGREGOR_DEFEATED, 1);
 		}
-		hitDelay += Time.deltaTime;
+		hitTimer += Time.deltaTime;
 		
 		// Laughs only while fighting, first after 6 s, then every 6 to 8 s.
 		if(intention != EnemyActions.WAIT &&
@@ -80,7 +80,7 @@ public class Agregor : BasicEnemy
 		{
 			return;
 		}
-		else if(p_intention == EnemyActions.HIT && hitDelay < 7f)
+		else if(p_intention == EnemyActions.HIT && hitTimer < 7f)
 		{
 			return;
 		}
@@ -90,7 +90,7 @@ public class Agregor : BasicEnemy
 		if(intention == EnemyActions.HIT)
 		{
 			// Starts the 7 s window that blocks the next recoil.
-			hitDelay = 0f;
+			hitTimer = 0f;
 		}
 		
 		if(intention == EnemyActions.GO_OUT)

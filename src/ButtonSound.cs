@@ -18,10 +18,8 @@ public class ButtonSound : GUI3DButton {
 		textureButtonOnOver = textureOver;
 		
 		
-		// Sound starts off when the listener volume is already 0, otherwise on at volume 1; the
-		// flag is reused here as "is muted".
-		isSoundOn = (AudioListener.volume == 0);
-		if(isSoundOn)
+		// Sound starts off when the listener volume is already 0, otherwise on at volume 1.
+		if(AudioListener.volume == 0)
 		{
 			renderer.material.SetTexture("_MainTex",textureButtonOff);
 			renderer.material.SetTexture("_OverTex",textureButtonOff);

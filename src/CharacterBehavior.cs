@@ -31,7 +31,7 @@ public class CharacterBehavior : MonoBehaviour {
 	
 	Vector3 oldRefPosition;
 	
-	bool firstAnimationFrame;
+	bool firstFramePassed;
 
 	Vector3 animationAcc;
 	
@@ -71,7 +71,7 @@ public class CharacterBehavior : MonoBehaviour {
 		
 	public virtual void OnEnable () {
 		//initialize the first animation frame
-		firstAnimationFrame = false;
+		firstFramePassed = false;
 
 		if(useAnimationTranslate) {
 			// The reference clip restarts from its start so translation is measured from a known
@@ -116,8 +116,8 @@ public class CharacterBehavior : MonoBehaviour {
 			
 			// The first frame after enabling is skipped since no valid previous position exists
 			// yet.
-			if(!firstAnimationFrame) {
-				firstAnimationFrame = true;
+			if(!firstFramePassed) {
+				firstFramePassed = true;
 				return;
 			}
 			

@@ -53,7 +53,7 @@ public class Wander : GoTo {
 
 		// Wandering ends either when wanderRate seconds have passed or when the hero comes within
 		// actionRadius on the XZ plane.
-		if ( !(elapsedTime <= wanderRate) || heroDistance < entity.actionRadius ) {
+		if ( elapsedTime > wanderRate || heroDistance < entity.actionRadius ) {
 			speed = oldEntitySpeed;
 			entity.ChangeIntention(EnemyActions.CHASE);
 			return;
